@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+
+public static class MultiTagsHelperMethods
+{
+    public static bool HasTag(this GameObject go, string tagToCheck)
+    {
+
+        // Returns false without adding a MultiTags component.
+        MultiTags CGC = go.GetComponent<MultiTags>();
+
+        if (CGC == null)
+        {
+            return false;
+        }
+        else
+        {
+            foreach (MT tag in CGC.localTagList)
+            {
+                // Tag names are compared ignoring case under the current culture.
+                if (string.Equals(tag.Name, tagToCheck, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+        
+    }
+
+    public static void AddTag(this GameObject go, string newTag)
+    {
+        MultiTags CGC = go.GetComponent<MultiTags>();
+
+        if (CGC == null)
+        {
+            // Creates the component on first use, so callers need not add MultiTags themselves.
+            go.AddComponent<MultiTags>();
+            CGC = go.GetComponent<MultiTags>() as MultiTags;
+        }
+
+
+        // A name that matches an existing tag, ignoring case, is not added again. The new item's
+        // ID stays 0.
+        if (!CGC.HasTagPrivate(newTag))
+        {
+            MT newItem = new MT();
+            newItem.Name = newTag;
+            CGC.localTagList.Add(newItem);
+        }
+
+    }
+
+    public static void RemoveTag(this GameObject go, string tag)
+    {
+        MultiTags CGC = go.GetComponent<MultiTags>();
+
+        if (CGC == null)
+        {
+            return;
+        }
+
+        MT foundedItem = CGC.GetTagItem(tag);
+        if (foundedItem == null)
+        {
+            return;
+        }
+
+        // Removes only the first case-insensitive match.
+        CGC.localTagList.Remove(foundedItem);
+    }
+
+    static bool HasTagPrivate(this MultiTags go, string tagToCheck)
+    {
+
+        foreach (MT tag in go.localTagList)
+        {
+            if (string.Equals(tag.Name, tagToCheck, StringComparison.CurrentCultureIgnoreCase))
+            {
+                return true;
+            }
+        }
+        return false;
+
+    }
+
+    static MT GetTagItem(this MultiTags CGC, string tagToCheck)
+    {
+        
+
+        foreach (MT tag in CGC.localTagList)
+        {
+            if (string.Equals(tag.Name, tagToCheck, StringComparison.CurrentCultureIgnoreCase))
+            {
+                return tag;
+            }
+        }
+        return null;
+    }
+}
+
+[System.Serializable]
+public class MT
+{
+    public string Name;
+    public byte ID;
+}
