@@ -68,6 +68,7 @@ public class DailyGiftManager : MonoBehaviour {
 
         Sequence menuNextSequence = DOTween.Sequence();
         float openTime = 0.2f;
+        reminders_panel.SetActive(true);
         
         Image reminderMask = reminders_panel.GetComponentInChildren<Image>();
         Button btn = reminders_panel.GetComponentInChildren<Button>();
@@ -86,8 +87,6 @@ public class DailyGiftManager : MonoBehaviour {
 
         menuNextSequence.Append(reminderMask.DOFade(1f,0.5f))
             .OnComplete(playParticle);
-
-        reminders_panel.SetActive(true);
 
     }
 

@@ -465,6 +465,7 @@ public class GameManager : SingletonComponent<GameManager>
         screenUIManager.UpdateHintText(currentHints);
 
         shareManager.GameAdHandler();
+        ShowTour();
     }
 
     public void ShowTour()
@@ -676,7 +677,7 @@ public class GameManager : SingletonComponent<GameManager>
         PlayerPrefs.SetInt("toplevel", topLevel);
 
         UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
-        Singleton<UM_GameServiceManager>.Instance.SubmitScore("toplevel", topLevel);
+        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore("toplevel", topLevel);
     }
    
     public void ShowAllPoems()

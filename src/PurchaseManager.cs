@@ -286,6 +286,8 @@ public class PurchaseManager : MonoBehaviour {
                 break;
         }
 
+        PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + coinAmount * doubleCoins);
+        crossManager.setCoins();
         soundManager.BtnClickCoins();
         Umeng.GA.Pay(amount, Umeng.GA.PaySource.AppStore, coinAmount);
         purchased = true;

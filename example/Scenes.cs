@@ -1,0 +1,459 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using AppAdvisory.Ads;
+using cn.sharesdk.unity3d;
+using MenuBarouch;
+using OneP.InfinityScrollView;
+using SimpleSQL;
+using UnityEngine;
+using UnityEngine.UI;
+using static Editor;
+
+/// <summary>
+/// The game's three scenes as the editor holds them: their objects, the game's components on
+/// them, serialized fields and button listeners. Every rule lives in the game's scripts.
+/// </summary>
+public static class Scenes
+{
+    public const string Database = "idioms";
+    public const string WordScene = "WordMain";
+
+    public static void Register()
+    {
+        Host.Register("Splash", BuildSplash);
+        Host.Register("MathGame", BuildMathGame);
+        Host.Register(WordScene, BuildWordScene);
+    }
+
+    public static void BuildSplash()
+    {
+        GameObject canvas = Make("Canvas", null, Screen.width, Screen.height);
+        Image image = Picture(canvas.transform, "Splash");
+        image.sprite = Art("splash");
+        image.gameObject.AddComponent<FadeInOut>().myImage = image;
+    }
+
+    public static void BuildMathGame()
+    {
+        GameObject managers = Make("Managers");
+        SimpleSQLManager db = managers.AddComponent<SimpleSQLManager>();
+        db.databaseFile = Database;
+        SoundManager sounds = Sounds(managers);
+        managers.AddComponent<AdsManager>();
+        ShareSDK ssdk = managers.AddComponent<ShareSDK>();
+        managers.AddComponent<CrosswordsAlgorithm>().dbManager = db;
+        MenuManager menu = managers.AddComponent<MenuManager>();
+        menu.wordSceneName = WordScene;
+        Make("TestTags").AddComponent<TestTags>();
+
+        GameObject canvas = Make("Canvas", null, Screen.width, Screen.height);
+        Transform c = canvas.transform;
+        GameObject menuBar = Make("MenuBar", c, Screen.width, 100, 590);
+        GameObject topReminder = Make("TopReminder", c, Screen.width, 100, 690);
+
+        GameObject menuPanel = Panel("Menu", c);
+        GameObject levels = Panel("Levels", c, 0, false);
+        GameObject game = Panel("Game", c, 0, false);
+        GameObject succPanel = Panel("Succ", c, Screen.height);
+        GameObject giftPanel = Panel("DailyGift", c, Screen.height / 2);
+        GameObject shop = Panel("Purchase", c, Screen.height / 2);
+        GameObject sharePanel = Panel("Share", c, Screen.height / 2);
+        GameObject settings = Panel("Settings", c, 0, false);
+        GameObject rate = Panel("RateUs", c, Screen.height);
+        foreach (GameObject bottomPivoted in new[] { giftPanel, shop, sharePanel })
+        {
+            ((RectTransform)bottomPivoted.transform).pivot = new Vector2(0.5f, 0);
+        }
+        menu.menuPanel = menuPanel;
+        menu.levelsPanel = levels;
+
+        RateUsManager rates = rate.AddComponent<RateUsManager>();
+        rates.promtTitle = Label(rate.transform, "Title");
+        rates.btnYes = Button(rate.transform, "Yes", "好的", rates.ClickYes);
+        rates.btnNever = Button(rate.transform, "Never", "不了", rates.ClickNever);
+        rates.btnLater = Button(rate.transform, "Later", "以后再说", rates.ClickLater);
+
+        CrossManager cross = game.AddComponent<CrossManager>();
+        menu.crossManager = cross;
+        cross.dbManager = db;
+        cross.ratesManager = rates;
+        cross.soundManager = sounds;
+        cross.MenuBar = menuBar;
+        cross.TopReminder = topReminder;
+        cross.tile = TilePrefab();
+        cross.myParticleSystem = SparklePrefab();
+        cross.tilePanel = Make("TilePanel", game.transform, 640, 640);
+        cross.tilePanel.transform.localPosition = new Vector3(-320, 360, 0);
+        cross.coinsParticle = Particles(game.transform, "CoinsParticle");
+        cross.levelText = Label(game.transform, "Level");
+        cross.coinsText = Label(game.transform, "Coins");
+        cross.cluePanel = Label(game.transform, "Clue").gameObject;
+        InputField input = Make("Input", game.transform).AddComponent<InputField>();
+        input.onEndEdit.AddListener(text => cross.FinishInput(input));
+        cross.inputField = input;
+        Button(game.transform, "Confirm", "确定", cross.ConfirmBtnClick);
+        Transform bottom = Make("Bottom", game.transform, Screen.width, 120, -580).transform;
+        cross.shareBtn = Button(bottom, "Share", "问朋友", cross.AskFriendShare);
+        cross.clueBtn = Button(bottom, "Clue", "提示", cross.PopGetClues);
+        cross.buyBtn = Button(bottom, "Buy", "金币", () => menu.ShowPurchase("down"));
+        foreach (Button withGift in new[] { cross.shareBtn, cross.clueBtn, cross.buyBtn })
+        {
+            Label(withGift.transform, "gift", "礼物").gameObject.SetActive(false);
+        }
+        cross.shareImage = new Texture2D(Screen.width, Screen.height);
+        Button(topReminder.transform, "Back", "返回", menu.GoToMenu);
+
+        MenuLogic logic = menuPanel.AddComponent<MenuLogic>();
+        logic.ratesManager = rates;
+        logic.FirstTimeMenu = Make("FirstTime", menuPanel.transform);
+        logic.GameOverMenu = Make("GameOver", menuPanel.transform);
+        logic.GameOverMenu.SetActive(false);
+        logic.Title = Make("Title", logic.FirstTimeMenu.transform).transform;
+        logic.M = Label(logic.Title, "M");
+        logic.A = Label(logic.Title, "A");
+        logic.T = Label(logic.Title, "T");
+        logic.H = Label(logic.Title, "H");
+        logic.S = Label(logic.Title, "S");
+        Transform first = logic.FirstTimeMenu.transform;
+        Button<PlayToday>(first, "PlayToday", "今日挑战");
+        Button(first, "Levels", "选择关卡", () => levels.SetActive(true));
+        Button<PlayButton>(first, "Play", "成语连连看");
+        ButtonSuccShare menuShare = Button<ButtonSuccShare>(first, "Share", "分享");
+        Button<RateUsButton>(first, "RateUs", "评价");
+        Button<MoreGames>(first, "MoreGames", "更多游戏");
+        Button<MoreGamesButton>(first, "MoreGamesButton", "精品推荐");
+
+        LevelsManager levelsManager = levels.AddComponent<LevelsManager>();
+        InfinityScrollView scroll = levels.AddComponent<InfinityScrollView>();
+        levelsManager.scrollView = scroll;
+        levelsManager.dbManager = db;
+        levelsManager.itemContent = Make("Content", levels.transform);
+        scroll.content = levelsManager.itemContent.transform;
+        scroll.itemPrefab = LevelButtonPrefab();
+        Button(levels.transform, "Close", "关闭", () => levels.SetActive(false));
+
+        SuccManager succ = succPanel.AddComponent<SuccManager>();
+        menu.succManager = succ;
+        succ.soundManager = sounds;
+        succ.ratesManager = rates;
+        succ.succSound = new AudioClip("succSound");
+        succ.succParticleSystem = Particles(succPanel.transform, "Particles");
+        succ.checkMark = Picture(succPanel.transform, "CheckMark");
+        succ.levelText = Label(succPanel.transform, "Level");
+        succ.GoodWordsGO = Label(succPanel.transform, "Praise");
+        succ.buttons = Make("Buttons", succPanel.transform);
+        succ.buttons.SetActive(false);
+        Button<ButtonShowTheme>(succ.buttons.transform, "Theme", "回顾");
+        ButtonSuccShare succShare = Button<ButtonSuccShare>(succ.buttons.transform, "Share", "分享");
+        succ.nextLevelBtn = Button<PlayNextLevel>(succPanel.transform, "Next", "下一关").gameObject;
+        succ.nextLevelBtn.SetActive(false);
+        succ.noMoreLevel = Label(succPanel.transform, "NoMoreLevel", "更多关卡敬请期待").gameObject;
+        succ.noMoreLevel.SetActive(false);
+
+        DailyGiftManager gift = giftPanel.AddComponent<DailyGiftManager>();
+        menu.dailyGiftManager = gift;
+        gift.menuManager = menu;
+        gift.soundManager = sounds;
+        gift.canvasOb = canvas;
+        gift.particleToPlay = Particles(giftPanel.transform, "Particles");
+        gift.buttons_panel = Make("Buttons", giftPanel.transform);
+        Button(gift.buttons_panel.transform, "Gift", "领取礼物", gift.clickGift);
+        Button(gift.buttons_panel.transform, "Close", "关闭", gift.hide);
+        gift.reminders_panel = Make("Reminder", giftPanel.transform);
+        gift.reminders_panel.AddComponent<Image>();
+        gift.rewardsReminder = Label(gift.reminders_panel.transform, "Reward");
+        Button(gift.reminders_panel.transform, "OK", "好的", gift.hide);
+        gift.reminders_panel.SetActive(false);
+        gift.gotgift_panel = Picture(giftPanel.transform, "GotGift", false).gameObject;
+        Button(first, "DailyGift", "每日礼物", () => gift.show(true));
+
+        PurchaseManager purchase = shop.AddComponent<PurchaseManager>();
+        menu.purchaseManager = purchase;
+        purchase.soundManager = sounds;
+        purchase.crossManager = cross;
+        purchase.canvasOb = canvas;
+        purchase.coin1 = Label(shop.transform, "Coins100", "100金币 ¥6");
+        purchase.coin2 = Label(shop.transform, "Coins450", "450金币 ¥25");
+        purchase.coin3 = Label(shop.transform, "Coins1250", "1250金币 ¥73");
+        purchase.coin4 = Label(shop.transform, "Coins2000", "2000金币 ¥98");
+        purchase.freeButton = Button(shop.transform, "Free", "看视频送15金币", purchase.showRewardVideo).gameObject;
+        Button(shop.transform, "RemoveAds", "去除广告", purchase.purchaseAds);
+        Button(shop.transform, "Close", "关闭", () => purchase.show(false));
+        purchase.ChinaPay = PayChoice(shop.transform, purchase.ClickAliPay, purchase.ClickWxPay, purchase.CloseChinaPay);
+        purchase.AdTestPanel = Make("AdTest", shop.transform);
+        purchase.AdTestPanel.SetActive(false);
+
+        ShareManager share = sharePanel.AddComponent<ShareManager>();
+        menu.shareManager = share;
+        cross.shareManager = share;
+        share.ssdk = ssdk;
+        share.crossWordManager = cross;
+        share.canvasOb = canvas;
+        share.soundManager = sounds;
+        share.showImage = Picture(sharePanel.transform, "Photo");
+        share.menuShareBtn = menuShare.gameObject;
+        share.succShareBtn = succShare.gameObject;
+        share.gameShareBtn = cross.shareBtn.gameObject;
+        Button(sharePanel.transform, "ShareTo", "分享到微信", share.ShareTo);
+        Button(sharePanel.transform, "Close", "关闭", () => share.show(false));
+
+        SettingManager setting = settings.AddComponent<SettingManager>();
+        setting.RemoveAdBtn = Button(settings.transform, "RemoveAds", "去除广告", () => settings.SetActive(false)).gameObject;
+        setting.RemoveAdBtn.GetComponent<Button>().onClick.AddListener(() => purchase.show(true));
+        setting.RemoveAdBtn.GetComponent<Button>().onClick.AddListener(purchase.purchaseAds);
+        setting.RestoreAdBtn = Button(settings.transform, "Restore", "恢复购买").gameObject;
+        Button sound = Button(settings.transform, "Sound", null, sounds.ToggleSound);
+        sound.GetComponent<Image>().sprite = sounds.soundOnIcon;
+        sounds.soundImage = sound.gameObject;
+        Button(settings.transform, "Close", "关闭", () => settings.SetActive(false));
+        Button(first, "Settings", "设置", () => settings.SetActive(true));
+    }
+
+    public static void BuildWordScene()
+    {
+        GameObject managers = Make("Managers");
+        SimpleSQLManager db = managers.AddComponent<SimpleSQLManager>();
+        db.databaseFile = Database;
+        SoundManager sounds = Sounds(managers);
+        ShareSDK ssdk = managers.AddComponent<ShareSDK>();
+        GameManager gm = managers.AddComponent<GameManager>();
+
+        GameObject canvas = Make("Canvas", null, Screen.width, Screen.height);
+        Transform c = canvas.transform;
+        ScreenUIManager ui = canvas.AddComponent<ScreenUIManager>();
+        GameObject categoryScreen = Panel("Categories", c);
+        GameObject levelScreen = Panel("Levels", c);
+        GameObject boardScreen = Panel("Board", c);
+        GameObject completedScreen = Panel("Completed", c, 0, false);
+        GameObject shop = Panel("Shop", c, Screen.height);
+        GameObject sharePanel = Panel("SharePanel", c, Screen.height);
+        WordPurchaseManager purchase = shop.AddComponent<WordPurchaseManager>();
+        WordShareManager share = sharePanel.AddComponent<WordShareManager>();
+
+        ui.soundManager = sounds;
+        ui.shareManager = share;
+        ui.topView = Make("TopView", categoryScreen.transform);
+        Label(ui.topView.transform, "Title", "成语分类");
+        Set(ui, "categoryListContainer", Make("List", categoryScreen.transform).transform);
+        Set(ui, "categoryListItemPrefab", CategoryItemPrefab());
+        Button(categoryScreen.transform, "Back", "返回", ui.OnWordBackButtonClicked);
+        Button(categoryScreen.transform, "Help", "帮助", gm.HelpBtnClicked);
+        share.menuShareBtn = Button(categoryScreen.transform, "Share", "分享", share.AskFriendShare).gameObject;
+
+        GameObject levelTopView = Make("LevelTopView", levelScreen.transform);
+        Set(ui, "levelIcon", Picture(levelScreen.transform, "Icon"));
+        Set(ui, "LevelDesc", Label(levelScreen.transform, "Desc"));
+        GameObject levelList = Make("List", levelScreen.transform);
+        Make("LevelTop", levelList.transform);
+        Set(ui, "levelListContainer", levelList.transform);
+        Set(ui, "levelListItemPrefab", LevelItemPrefab());
+        Button(levelScreen.transform, "Back", "返回", ui.OnLevelScreenBackButtonClicked);
+
+        GameObject game = Make("Game", boardScreen.transform);
+        Transform topBar = Make("TopBar", game.transform, Screen.width, 100, 590).transform;
+        Set(ui, "topBarCategoryText", Label(topBar, "Category"));
+        Set(ui, "topBarLevelText", Label(topBar, "Level"));
+        Set(ui, "topBarIconImage", Picture(topBar, "Icon"));
+        Set(ui, "selectedWordText", Label(game.transform, "Selected"));
+        WordGrid grid = Make("WordGrid", game.transform, 600, 400, 320).AddComponent<WordGrid>();
+        grid.letterCellPrefab = Make("Cell").AddComponent<Text>();
+        Host.Prefab(grid.letterCellPrefab.gameObject);
+        LetterBoard board = Make("LetterBoard", game.transform, 600, 600, -200).AddComponent<LetterBoard>();
+        board.letterContainer = (RectTransform)board.transform;
+        Set(ui, "letterBoard", board);
+        Transform bottom = Make("Bottom", game.transform, Screen.width, 120, -580).transform;
+        Set(ui, "hintButtonText", Button(bottom, "Hint", "提示", gm.DisplayNextHint).GetComponentInChildren<Text>());
+        Button(bottom, "Restart", "重来", gm.RestartBoard);
+        gm.coinsBtn = Button(bottom, "Unlock", "解锁整首", gm.ShowAllPoems).gameObject;
+        gm.infoBtn = Button(bottom, "Info", "关卡信息", gm.ShowLevelInfo).gameObject;
+        Button(bottom, "Shop", "商店", purchase.showView);
+        share.gameShareBtn = Button(bottom, "Share", "拍照分享", share.AskFriendShare).gameObject;
+        Button<ButtonWordRefresh>(bottom, "Refresh", "换一换");
+        Button(bottom, "Back", "返回", ui.OnGameScreenBackButtonClicked);
+
+        Set(ui, "completedCategoryText", Label(completedScreen.transform, "Category"));
+        Set(ui, "completedLevelText", Label(completedScreen.transform, "Level"));
+        Set(ui, "completedIconImage", Picture(completedScreen.transform, "Icon"));
+        Set(ui, "plueOneHintText", Label(completedScreen.transform, "PlusOneHint"));
+        ui.ShiciView = Make("ShiciView", completedScreen.transform);
+        Set(ui, "title", Label(ui.ShiciView.transform, "Title"));
+        Set(ui, "author", Label(ui.ShiciView.transform, "Author"));
+        Set(ui, "full", Label(ui.ShiciView.transform, "Full"));
+        Set(ui, "desc", Label(ui.ShiciView.transform, "Desc"));
+        ui.CYView = Make("CYView", completedScreen.transform);
+        Set(ui, "cyListContainer", Make("List", ui.CYView.transform).transform);
+        Set(ui, "cyListItemPrefab", IdiomItemPrefab());
+        Set(ui, "nextBtn", Button(completedScreen.transform, "Next", "下一关", () => gm.ClickNextLevel(true)).gameObject);
+        Button(completedScreen.transform, "Back", "返回", () => gm.ClickNextLevel(false));
+        share.succShareBtn = Button(completedScreen.transform, "Share", "分享", share.AskFriendShare).gameObject;
+
+        GameObject transition = Panel("Transition", c);
+        transition.transform.localPosition = new Vector3(Screen.width, 0, 0);
+        Set(ui, "transitionLevelScreen", transition.transform);
+        Set(ui, "screenTransitionSpeed", 300);
+        Set(ui, "screens", ScreenList(new Dictionary<string, GameObject>
+        {
+            { ScreenUIManager.CategoryListScreenId, categoryScreen },
+            { ScreenUIManager.LevelListScreenId, levelScreen },
+            { ScreenUIManager.BoardScreenId, boardScreen },
+            { ScreenUIManager.CompletedScreenId, completedScreen },
+        }));
+
+        TuiJian tuijian = Make("TuiJian", c).AddComponent<TuiJian>();
+        ui.tuijianManager = tuijian;
+        tuijian.TopView = ui.topView;
+        tuijian.LevelTopView = levelTopView;
+        tuijian.TuijianContainer = Button(categoryScreen.transform, "Recommend", null, tuijian.ButtonClicked).gameObject;
+        tuijian.rt = (RectTransform)tuijian.TuijianContainer.transform;
+        tuijian.Icon = Picture(tuijian.rt, "Icon");
+        tuijian.Title = Label(Make("TextContainer", tuijian.rt).transform, "DescText");
+        tuijian.TuijianContainer.SetActive(false);
+
+        GameObject tour = Panel("Tour", c, 0, false);
+        Label(tour.transform, "Text", "按住一个字，滑过相邻的字连成成语，松开即可");
+        Button(tour.transform, "OK", "知道了", gm.TourClicked);
+        Button(tour.transform, "Close", "关闭", gm.HelpCloseBtnClicked);
+
+        purchase.soundManager = sounds;
+        purchase.canvasOb = canvas;
+        purchase.shareManager = share;
+        purchase.gameManager = gm;
+        purchase.gameOb = game;
+        purchase.freeButton = Button(shop.transform, "Free", "看视频送10个提示", purchase.showRewardVideo).gameObject;
+        foreach (string pack in new[] { "100coins", "450coins", "1250coins", "2000coins" })
+        {
+            Button(shop.transform, pack, pack.Replace("coins", "个提示"), () => purchase.purchaseCoins(pack));
+        }
+        Button(shop.transform, "Close", "关闭", purchase.hidView);
+        purchase.ChinaPay = PayChoice(shop.transform, purchase.ClickAliPay, purchase.ClickWxPay, purchase.CloseChinaPay);
+
+        share.ssdk = ssdk;
+        share.soundManager = sounds;
+        share.canvasOb = canvas;
+        share.gameOb = game;
+        share.BottomMenu = bottom;
+        share.wordGrid = grid;
+        share.showImage = Picture(sharePanel.transform, "Photo");
+        Button(sharePanel.transform, "ShareTo", "分享到微信", share.ShareTo);
+        Button(sharePanel.transform, "Close", "关闭", share.CloseShareUI);
+
+        gm.dbManager = db;
+        gm.tour = tour;
+        gm.bottomObject = bottom.gameObject;
+        gm.shareManager = share;
+        gm.purchaseManager = purchase;
+        gm.myParticle = SparklePrefab();
+        Set(gm, "letterBoard", board);
+        Set(gm, "wordGrid", grid);
+        Set(gm, "screenUIManager", ui);
+        Set(gm, "letterTilePrefab", LetterTilePrefab());
+        Set(gm, "startingHints", 5);
+        Set(gm, "boardFilesDirectory", "Boards");
+    }
+
+    private static GameObject PayChoice(Transform shop, UnityEngine.Events.UnityAction aliPay,
+        UnityEngine.Events.UnityAction wxPay, UnityEngine.Events.UnityAction close)
+    {
+        GameObject pay = Make("ChinaPay", shop);
+        Button(pay.transform, "AliPay", "支付宝", aliPay);
+        Button(pay.transform, "WxPay", "微信支付", wxPay);
+        Button(pay.transform, "Close", "取消", close);
+        pay.SetActive(false);
+        return pay;
+    }
+
+    private static IList ScreenList(Dictionary<string, GameObject> screens)
+    {
+        Type screenType = typeof(ScreenUIManager).GetNestedType("Screen", System.Reflection.BindingFlags.NonPublic);
+        IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(screenType));
+        foreach (KeyValuePair<string, GameObject> screen in screens)
+        {
+            object entry = Activator.CreateInstance(screenType, true);
+            Set(entry, "id", screen.Key);
+            Set(entry, "screenRect", (RectTransform)screen.Value.transform);
+            Set(entry, "worldObjects", new List<GameObject>());
+            list.Add(entry);
+        }
+        return list;
+    }
+
+    private static GameObject TilePrefab()
+    {
+        GameObject tile = Prefab("Tile");
+        ((RectTransform)tile.transform).sizeDelta = new Vector2(Util.TileWidth, Util.TileWidth);
+        tile.AddComponent<Image>();
+        tile.AddComponent<Button>();
+        Label(tile.transform, "Text");
+        Picture(tile.transform, "Frame", false);
+        return tile;
+    }
+
+    private static GameObject SparklePrefab()
+    {
+        GameObject particle = Prefab("Particle");
+        Particles(particle.transform, "Sparkles");
+        return particle;
+    }
+
+    private static GameObject LevelButtonPrefab()
+    {
+        GameObject item = Prefab("Level");
+        item.AddComponent<Image>();
+        item.AddComponent<Button>();
+        ButtonClickLevel level = item.AddComponent<ButtonClickLevel>();
+        level.levelText = Label(item.transform, "Text");
+        level.lockImage = Label(item.transform, "Lock", "未解锁").gameObject;
+        return item;
+    }
+
+    private static CategoryListItem CategoryItemPrefab()
+    {
+        GameObject go = Prefab("Category");
+        CategoryListItem item = go.AddComponent<CategoryListItem>();
+        go.AddComponent<Image>();
+        go.AddComponent<Button>().onClick.AddListener(item.OnClick);
+        Set(item, "categoryText", Label(go.transform, "Name"));
+        Set(item, "infoText", Label(go.transform, "Info"));
+        Set(item, "descText", Label(go.transform, "Desc"));
+        Set(item, "iconImage", Picture(go.transform, "Icon"));
+        Set(item, "completedImage", Picture(go.transform, "Completed"));
+        return item;
+    }
+
+    private static LevelListItem LevelItemPrefab()
+    {
+        GameObject go = Prefab("Level");
+        LevelListItem item = go.AddComponent<LevelListItem>();
+        go.AddComponent<Image>();
+        item.btn = go.AddComponent<Button>();
+        item.btn.onClick.AddListener(item.OnClick);
+        item.levelText = Label(go.transform, "Level");
+        item.wordsText = Label(go.transform, "Words");
+        item.completedImage = Picture(go.transform, "Completed");
+        item.lockImage = Picture(go.transform, "Lock");
+        return item;
+    }
+
+    private static ChengYuListItem IdiomItemPrefab()
+    {
+        GameObject go = Prefab("Idiom");
+        ChengYuListItem item = go.AddComponent<ChengYuListItem>();
+        item.word = Label(go.transform, "Word");
+        item.content = Label(go.transform, "Content");
+        item.derivation = Label(go.transform, "Derivation");
+        item.samples = Label(go.transform, "Samples");
+        return item;
+    }
+
+    private static LetterTile LetterTilePrefab()
+    {
+        GameObject go = Prefab("LetterTile");
+        ((RectTransform)go.transform).sizeDelta = new Vector2(140, 140);
+        go.AddComponent<Image>();
+        LetterTile tile = go.AddComponent<LetterTile>();
+        tile.letterText = Label(go.transform, "Letter");
+        tile.foundMark = Label(go.transform, "Found", "✓").gameObject;
+        return tile;
+    }
+}

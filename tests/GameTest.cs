@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using Stubs;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Each test is a new player on a new device: its own data folder, the example's scenes, and
+    /// the loopback game server. Whatever a test does, the game must throw nothing.
+    /// </summary>
+    public abstract class GameTest : IDisposable
+    {
+        private static readonly GameServer Server = StartServer();
+        private readonly TextWriter console = Console.Out;
+        private readonly StringWriter output = new StringWriter();
+        protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
+
+        protected GameTest()
+        {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Data);
+            Host.Reset();
+            NativeDialogs.Open.Clear();
+            AndroidJavaObject.PayAnswer = "PayCallBackFail";
+            Console.SetOut(output);
+            Scenes.Register();
+        }
+
+        private static GameServer StartServer()
+        {
+            Console.SetError(TextWriter.Null);
+            GameServer server = GameServer.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
+            return server;
+        }
+
+        /// <summary>Loads a scene, as the splash does after its 4 s.</summary>
+        protected void Open(string scene)
+        {
+            Host.RequestScene(scene);
+            Host.Step();
+        }
+
+        /// <summary>The player's next game start, on the same device.</summary>
+        protected void Restart(string scene)
+        {
+            Host.Reset();
+            Scenes.Register();
+            Open(scene);
+        }
+
+        protected static string Do(params string[] commands)
+        {
+            return string.Join("\n", commands.Select(Player.Do));
+        }
+
+        protected static string Screen
+        {
+            get { return Player.Screen(); }
+        }
+
+        protected static string Text(string path)
+        {
+            return Player.Find(path).GetComponent<Text>().text;
+        }
+
+        protected static bool Shown(string path)
+        {
+            return Screen.Split('\n').Any(line => line == path || line.StartsWith(path + ":") || line.StartsWith(path + " "));
+        }
+
+        /// <summary>What the device printed since the last call: sounds, pages, shares, notifications.</summary>
+        protected string Printed()
+        {
+            string printed = output.ToString();
+            output.GetStringBuilder().Clear();
+            return printed;
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+            Assert.Empty(Host.Errors);
+            Host.Reset();
+            if (Directory.Exists(Data))
+            {
+                Directory.Delete(Data, true);
+            }
+        }
+    }
+}
