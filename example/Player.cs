@@ -150,7 +150,7 @@ public static class Player
         }
         if (image != null && image.sprite != null)
         {
-            line.Append(" <").Append(image.sprite.name).Append('>');
+            line.Append(" <").Append(image.sprite.name ?? "picture").Append('>');
         }
         if (image != null && (image.color.r < 1 || image.color.g < 1 || image.color.b < 1))
         {
