@@ -295,11 +295,11 @@ public class CrossManager : MonoBehaviour
     }
 
     private void unlockNextLevel(){
-        if(PlayerPrefs.GetInt (Util.LATEST_LEVEL_KEY) == PlayerPrefs.GetInt ("level"))
+        if(PlayerPrefs.GetInt (Util.LATEST_LEVEL_KEY, 1) == PlayerPrefs.GetInt ("level"))
         {
             unlockedNextLevel = true;
 
-            int lastLevel = PlayerPrefs.GetInt (Util.LATEST_LEVEL_KEY);
+            int lastLevel = PlayerPrefs.GetInt (Util.LATEST_LEVEL_KEY, 1);
             PlayerPrefs.SetInt (Util.LATEST_LEVEL_KEY, lastLevel + 1);
         }
     }

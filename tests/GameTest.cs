@@ -16,7 +16,7 @@ namespace Tests
     /// </summary>
     public abstract class GameTest : IDisposable
     {
-        private static readonly GameServer Server = StartServer();
+        private static readonly GameServer Server;
         private readonly TextWriter console = Console.Out;
         private readonly StringWriter output = new StringWriter();
         protected readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
@@ -31,12 +31,11 @@ namespace Tests
             Scenes.Register();
         }
 
-        private static GameServer StartServer()
+        static GameTest()
         {
             Console.SetError(TextWriter.Null);
-            GameServer server = GameServer.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER", server.Url);
-            return server;
+            Server = GameServer.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER", Server.Url);
         }
 
         /// <summary>Loads a scene, as the splash does after its 4 s.</summary>

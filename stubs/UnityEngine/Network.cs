@@ -70,7 +70,7 @@ namespace UnityEngine
         /// <summary>Pay(order, iap) and PayWX(order, iap): the plug-in reports back to its receiver.</summary>
         public void Call(string methodName, params object[] args)
         {
-            Console.WriteLine("[pay] " + methodName + " " + args[1]);
+            Console.WriteLine("[pay] " + methodName + " " + args[1] + ": " + args[0]);
             GameObject target = Host.SceneObjects().FirstOrDefault(go => go.name == receiver);
             if (target != null)
             {
