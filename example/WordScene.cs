@@ -29,7 +29,7 @@ public static partial class Scenes
         GameObject levelScreen = Panel("Levels", c);
         GameObject boardScreen = Panel("Board", c);
         GameObject completedScreen = Panel("Completed", c, 0, false);
-        GameObject shop = Panel("Shop", c, Screen.height);
+        GameObject shop = Panel("Purchase", c, Screen.height);
         GameObject sharePanel = Panel("SharePanel", c, Screen.height);
         WordPurchaseManager purchase = shop.AddComponent<WordPurchaseManager>();
         WordShareManager share = sharePanel.AddComponent<WordShareManager>();
@@ -70,6 +70,7 @@ public static partial class Scenes
         Button(bottom, "Restart", "重来", gm.RestartBoard);
         gm.coinsBtn = Button(bottom, "Unlock", "解锁整首", gm.ShowAllPoems).gameObject;
         gm.infoBtn = Button(bottom, "Info", "关卡信息", gm.ShowLevelInfo).gameObject;
+        gm.infoBtn.SetActive(false);
         Button(bottom, "Shop", "商店", purchase.showView);
         share.gameShareBtn = Button(bottom, "Share", "拍照分享", share.AskFriendShare).gameObject;
         Button<ButtonWordRefresh>(bottom, "Refresh", "换一换");

@@ -683,7 +683,7 @@ public class GameManager : SingletonComponent<GameManager>
     public void ShowAllPoems()
     {
         //added to show poem info as well.
-        if(activeBoardState.poemUnlocked || activeLevel.completed)
+        if(activeLevel.completed || activeBoardState.poemUnlocked)
         {
             Debug.Log(" Active level unlocked !");
             ShowPoemInfo();
@@ -1051,11 +1051,8 @@ public class GameManager : SingletonComponent<GameManager>
 
     public void AddHintsAndSave(int hints)
     {
-        Dictionary<string, object> gameDataJson = new Dictionary<string, object>();
         currentHints = currentHints+hints;
-
-        gameDataJson.Add("currentHints", currentHints);
-        File.WriteAllText(SaveDataPath, Utilities.ConvertToJsonString(gameDataJson));
+        Save();
         screenUIManager.UpdateHintText(currentHints);
     }
 

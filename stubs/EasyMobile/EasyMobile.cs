@@ -35,7 +35,8 @@ namespace EasyMobile
 
     public static class MobileNativeRatingRequest
     {
-        private const string DisabledKey = "EM_RATING_REQUEST_DISABLED";
+        // The game reads this flag as "rated any version" (Util.ratedAnyVersion).
+        private const string DisabledKey = "UniRateRatedVersionChecked";
 
         public enum UserAction
         {
