@@ -142,7 +142,7 @@ public static class Player
         Graphic graphic = (Graphic)text ?? image;
         if (text != null && text.enabled)
         {
-            line.Append(": ").Append(text.text);
+            line.Append(": ").Append(text.text.Replace("\n", " "));
         }
         if (field != null)
         {
