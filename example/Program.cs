@@ -5,12 +5,14 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game at its splash scene, with the loopback stand-in of the game's servers, and
-/// passes a player's commands on, one a line. The engine's log goes to Player.log.
+/// passes a player's commands on, one a line. The engine's log goes to Player.log. The option
+/// "poems" starts the poem flavour of the game.
 /// </summary>
 public static class Program
 {
-    public static void Main()
+    public static void Main(string[] args)
     {
+        Util.SHICI = args.Length > 0 && args[0] == "poems";
         using (GameServer server = GameServer.Start())
         using (StreamWriter log = new StreamWriter(Path.Combine(Application.persistentDataPath, "Player.log")))
         {

@@ -17,6 +17,7 @@ using static Editor;
 public static partial class Scenes
 {
     public const string Database = "idioms";
+    public const string PoemDatabase = "poems";
     public const string WordScene = "WordMain";
 
     public static void Register()
@@ -173,10 +174,10 @@ public static partial class Scenes
         purchase.soundManager = sounds;
         purchase.crossManager = cross;
         purchase.canvasOb = canvas;
-        purchase.coin1 = Label(shop.transform, "Coins100", "100金币 ¥6");
-        purchase.coin2 = Label(shop.transform, "Coins450", "450金币 ¥25");
-        purchase.coin3 = Label(shop.transform, "Coins1250", "1250金币 ¥73");
-        purchase.coin4 = Label(shop.transform, "Coins2000", "2000金币 ¥98");
+        purchase.coin1 = Button(shop.transform, "Coins100", "100金币 ¥6", () => purchase.purchaseCoins("100coins")).GetComponentInChildren<Text>();
+        purchase.coin2 = Button(shop.transform, "Coins450", "450金币 ¥25", () => purchase.purchaseCoins("450coins")).GetComponentInChildren<Text>();
+        purchase.coin3 = Button(shop.transform, "Coins1250", "1250金币 ¥73", () => purchase.purchaseCoins("1250coins")).GetComponentInChildren<Text>();
+        purchase.coin4 = Button(shop.transform, "Coins2000", "2000金币 ¥98", () => purchase.purchaseCoins("2000coins")).GetComponentInChildren<Text>();
         purchase.freeButton = Button(shop.transform, "Free", "看视频送15金币", purchase.showRewardVideo).gameObject;
         Button(shop.transform, "RemoveAds", "去除广告", purchase.purchaseAds);
         Button(shop.transform, "Close", "关闭", () => purchase.show(false));

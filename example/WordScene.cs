@@ -17,7 +17,7 @@ public static partial class Scenes
     {
         GameObject managers = Make("Managers");
         SimpleSQLManager db = managers.AddComponent<SimpleSQLManager>();
-        db.databaseFile = Database;
+        db.databaseFile = Util.SHICI ? PoemDatabase : Database;
         SoundManager sounds = Sounds(managers);
         ShareSDK ssdk = managers.AddComponent<ShareSDK>();
         GameManager gm = managers.AddComponent<GameManager>();
@@ -153,7 +153,7 @@ public static partial class Scenes
         Set(gm, "screenUIManager", ui);
         Set(gm, "letterTilePrefab", LetterTilePrefab());
         Set(gm, "startingHints", 5);
-        Set(gm, "boardFilesDirectory", "Boards");
+        Set(gm, "boardFilesDirectory", Util.SHICI ? "PoemBoards" : "Boards");
     }
 
     private static CategoryListItem CategoryItemPrefab()

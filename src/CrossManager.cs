@@ -241,6 +241,9 @@ public class CrossManager : MonoBehaviour
 
         SingleTile clickedTile = tilesData[tileListIndex];
         for(int i = 0; i < allWords.Count +1; i++){
+            if(i == allWords.Count){
+                return;
+            }
             SingleWord word = allWords[i];
             if(clickedTile.word1 == word.WordID || clickedTile.word2 == word.WordID){//if the current word contains the Tile ... {
                 if(!word.done){
@@ -272,9 +275,6 @@ public class CrossManager : MonoBehaviour
                     break;
                 }
             }
-            if(i == allWords.Count){
-                return;
-            }
         }
         currentSelectTileIndex = tileListIndex;
         Text clueText = cluePanel.GetComponentInChildren<Text>();
@@ -302,6 +302,13 @@ public class CrossManager : MonoBehaviour
             int lastLevel = PlayerPrefs.GetInt (Util.LATEST_LEVEL_KEY, 1);
             PlayerPrefs.SetInt (Util.LATEST_LEVEL_KEY, lastLevel + 1);
         }
+    }
+
+    private void storeLevelDone(){
+        bool found;
+        AllLevel doneLevel = dbManager.QueryFirstRecord<AllLevel>(out found, "select * from AllLevel where LevelID = ?", selectedLevel);
+        doneLevel.done = true;
+        dbManager.UpdateTable(doneLevel);
     }
 
     public void ConfirmBtnClick(){
@@ -358,6 +365,7 @@ public class CrossManager : MonoBehaviour
                 string nexLevelQuery = "select * from AllLevel where LevelID = ?";
                 AllLevel nextLevel = dbManager.QueryFirstRecord<AllLevel>(out nextLevelExists, nexLevelQuery, selectedLevel + 1);
 
+                storeLevelDone();
                 int level = PlayerPrefs.GetInt("level") + 1;
                 PlayerPrefs.SetInt("level", level);
                 if (level > PlayerPrefs.GetInt(Util.LATEST_LEVEL_KEY))
@@ -413,6 +421,7 @@ public class CrossManager : MonoBehaviour
                                     string nexLevelQuery = "select * from AllLevel where LevelID = ?";
                                     AllLevel nextLevel = dbManager.QueryFirstRecord<AllLevel>(out nextLevelExists, nexLevelQuery, selectedLevel + 1);
 
+                                    storeLevelDone();
                                     int level = PlayerPrefs.GetInt("level") + 1;
                                     PlayerPrefs.SetInt("level", level);
                                     if (level > PlayerPrefs.GetInt(Util.LATEST_LEVEL_KEY))

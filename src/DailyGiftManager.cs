@@ -61,6 +61,10 @@ public class DailyGiftManager : MonoBehaviour {
 
 
     public void clickGift() {
+        // One gift a day: once today's gift is taken, the gift is not given again.
+        if (Util.TodayGift()) {
+            return;
+        }
         soundManager.BtnGoInGift();
 
         // The reward is saved before any animation plays.
@@ -104,9 +108,8 @@ public class DailyGiftManager : MonoBehaviour {
 
     private void GetRewardsAndSave() {
 
-        // The int overload of Random.Range excludes its upper bound, so the cast only ever
-        // receives 0, 1 or 2.
-        Util.DailyGiftType gType = (Util.DailyGiftType)Random.Range(0, 3);
+        // The int overload of Random.Range excludes its upper bound, so the cast receives 0 to 3.
+        Util.DailyGiftType gType = (Util.DailyGiftType)Random.Range(0, 4);
         int coins = 0;
         if (gType == Util.DailyGiftType.Coins) {
             // Grants 10 to 54 coins.

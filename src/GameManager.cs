@@ -1192,6 +1192,7 @@ public class GameManager : SingletonComponent<GameManager>
         boardStateJson.Add("wordBoardId", boardState.wordBoardId);
         boardStateJson.Add("wordBoardSize", boardState.wordBoardSize);
         boardStateJson.Add("nextHintIndex", boardState.nextHintIndex);
+        boardStateJson.Add("poemUnlocked", boardState.poemUnlocked);
 
         // Save all word strings.
         List<object> words = new List<object>();
@@ -1245,6 +1246,7 @@ public class GameManager : SingletonComponent<GameManager>
         boardState.wordBoardId = json["wordBoardId"].Value;
         boardState.wordBoardSize = json["wordBoardSize"].AsInt;
         boardState.nextHintIndex = json["nextHintIndex"].AsInt;
+        boardState.poemUnlocked = json["poemUnlocked"].AsBool;
 
         // Load words
         JSONArray wordsData = json["words"].AsArray;

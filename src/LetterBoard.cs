@@ -100,14 +100,28 @@ public class LetterBoard : MonoBehaviour
         selectedTiles.Clear();
         OnSelectedWordChanged?.Invoke(string.Empty);
 
-        int found = Enumerable.Range(0, boardState.words.Length)
-            .FirstOrDefault(w => boardState.words[w] == word && !boardState.foundWords[w], -1);
+        int found = -1;
+        for (int w = 0; w < boardState.words.Length; w++)
+        {
+            if (boardState.words[w] == word && !boardState.foundWords[w])
+            {
+                found = w;
+                break;
+            }
+        }
         if (found < 0)
         {
             return;
         }
         tiles.ForEach(tile => tile.Found = true);
-        bool foundAll = boardState.foundWords.Where((f, w) => w != found).All(f => f);
+        bool foundAll = true;
+        for (int w = 0; w < boardState.foundWords.Length; w++)
+        {
+            if (w != found && !boardState.foundWords[w])
+            {
+                foundAll = false;
+            }
+        }
         OnWordFound?.Invoke(word, tiles, foundAll);
     }
 

@@ -293,6 +293,29 @@ public class PurchaseManager : MonoBehaviour {
         purchased = true;
     }
 
+    public void purchaseCoins(string iap)
+    {
+        soundManager.BtnClickNormal();
+
+        selecttedIAP = iap;
+        switch (iap)
+        {
+            case "100coins":
+                selecttedPrice = 600;
+                break;
+            case "450coins":
+                selecttedPrice = 2500;
+                break;
+            case "1250coins":
+                selecttedPrice = 7300;
+                break;
+            case "2000coins":
+                selecttedPrice = 9800;
+                break;
+        }
+        ChinaPay.SetActive(true);
+    }
+
     public void purchaseAds()
     {
         soundManager.BtnClickNormal();

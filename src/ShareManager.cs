@@ -114,11 +114,8 @@ public class ShareManager : MonoBehaviour
         {
             string data = File.ReadAllText(saveFilePath);
             var aresult = SimpleJSON.JSON.Parse(data);
-            int v = aresult["currentHints"].AsInt;
-            Dictionary<string, object> d = new Dictionary<string, object>();
-            v += hints;
-            d.Add("currentHints", v);
-            File.WriteAllText(saveFilePath, Utilities.ConvertToJsonString(d));
+            aresult["currentHints"].AsInt += hints;
+            File.WriteAllText(saveFilePath, aresult.ToString());
         }
     }
     
@@ -150,6 +147,13 @@ public class ShareManager : MonoBehaviour
             {
                 AddHintsAndSave(10);
                 PlayerPrefs.SetString(Util.DAILY_SHARED, Util.TodayDateString());
+            }
+            // The share gift of the day gives its coins once, then it is used.
+            if (Util.ShareGift())
+            {
+                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + Util.DailyGiftRewardCoins);
+                PlayerPrefs.SetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY, 999);
+                crossWordManager.setCoins();
             }
         }
         else if (state == ResponseState.Fail)

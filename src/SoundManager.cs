@@ -56,6 +56,12 @@ public class SoundManager : MonoBehaviour
 
     void Start()
     {
+        // The mute and the settings icon follow the saved flag.
+        CheckEnable();
+        if (soundImage != null && GetComponent<AudioSource>().mute)
+        {
+            soundImage.GetComponent<Image>().sprite = soundOffIcon;
+        }
     }
 
     private bool playBtnOnce = false;

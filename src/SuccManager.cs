@@ -130,7 +130,7 @@ public class SuccManager : MonoBehaviour
             SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore("toplevel", finishedLevel);
 
             soundManager.PlaySoundLevelUp();
-            string goodWord = goodWords[Random.Range(0, goodWords.Count - 1)];
+            string goodWord = goodWords[Random.Range(0, goodWords.Count)];
             levelText.text = "第" + finishedLevel+ "关完成";
             GoodWordsGO.text = goodWord;
             GA.FinishLevel("" + finishedLevel);

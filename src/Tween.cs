@@ -10,7 +10,6 @@ public class Tween : MonoBehaviour
 
     public enum TweenStyle
     {
-        Linear,
         EaseIn,
         EaseOut,
     }

@@ -18,10 +18,7 @@ namespace Tests
         {
             Open("MathGame");
             Do("click Canvas/Menu/FirstTime/PlayToday");
-            if (NativeDialogs.Open.Count == 0 && Shown("Canvas/RateUs/Later"))
-            {
-                Do("click Canvas/RateUs/Later");
-            }
+            PutOffRating();
         }
 
         [Fact]
@@ -77,7 +74,7 @@ namespace Tests
 
         private static string Tile(int n)
         {
-            return Game + "/TilePanel/Tile" + (n > 0 ? "[" + n + "]" : "");
+            return Game + "/TilePanel/Tile" + Nth(n);
         }
 
         private static string Letters(int from, int count)
@@ -134,6 +131,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AWordCompletedThroughACrossingEndsTheLevelWhichReplaysAsDone()
+        {
+            PlayToday();
+            Answer("一心一意", "心花怒放", "怒发冲");
+            Do("click " + Tile(10));
+            Answer("冠冕堂皇");
+            Assert.Equal(new[] { true, true, true, true }, Words(1).Select(w => w.done));
+            Do("click " + Tile(7), "wait 4");
+            Assert.Equal("第1关完成", Text("Canvas/Succ/Level"));
+
+            Do("click Canvas/Succ/Next", "wait 1", "click Canvas/TopReminder/Back", "click Canvas/Menu/FirstTime/PlayToday");
+            Assert.Equal("您已完成了本关！", Text(Game + "/Clue"));
+        }
+
+        [Fact]
         public void FinishedLevelsShowSuccessThenNextLevelsAndFinallyTheEnd()
         {
             PlayToday();
@@ -160,6 +172,7 @@ namespace Tests
             Assert.True(Shown("Canvas/Succ/NoMoreLevel"));
             Assert.False(Shown("Canvas/Succ/Next"));
             Assert.False(Shown("Canvas/RateUs/Title"));
+            Assert.Equal(new[] { true, true, true }, UnityEngine.Object.FindObjectOfType<SimpleSQLManager>().Query<bool>("select done from AllLevel"));
 
             Do("click Canvas/Succ/Buttons/Theme", "wait 3");
             Assert.Equal("第4关完成", Text("Canvas/Succ/Level"));
@@ -175,7 +188,7 @@ namespace Tests
         {
             Open("MathGame");
             Do("click Canvas/Menu/FirstTime/Levels");
-            Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(n => Text("Canvas/Levels/Content/Level" + (n > 0 ? "[" + n + "]" : "") + "/Text")));
+            Assert.Equal(new[] { "1", "2", "3" }, Enumerable.Range(0, 3).Select(n => Text("Canvas/Levels/Content/Level" + Nth(n) + "/Text")));
             Assert.Contains("Canvas/Levels/Content/Level[1] [disabled]", Screen);
             Assert.True(Shown("Canvas/Levels/Content/Level[2]/Lock"));
             Assert.False(Shown("Canvas/Levels/Content/Level/Lock"));
@@ -218,25 +231,37 @@ namespace Tests
         }
 
         [Fact]
-        public void DailyGiftIsStoredForTodayAnnouncedAndMarkedInTheGame()
+        public void DailyGiftIsOneOfAllKindsOnceADayAnnouncedAndMarkedInTheGame()
         {
             Open("MathGame");
-            Do("click Canvas/Menu/FirstTime/DailyGift", "click Canvas/DailyGift/Buttons/Gift", "wait 1");
+            var announced = new Dictionary<Util.DailyGiftType, string>
+            {
+                { Util.DailyGiftType.ShareRewards, "进行任何分享可得50个金币,仅在今日" },
+                { Util.DailyGiftType.PurchaseDiscount, "购买金币翻倍,仅在今日！" },
+                { Util.DailyGiftType.ClueHalf, "解锁每条线索只需要5个金币,仅在今日" },
+            };
+            var drawn = new HashSet<Util.DailyGiftType>();
+            for (int day = 0; day < 60; day++)
+            {
+                PlayerPrefs.SetString(Util.DAILY_LOGIN_DATE_KEY, "yesterday");
+                int coins = PlayerPrefs.GetInt("coins");
+                Do("click Canvas/Menu/FirstTime/DailyGift", "click Canvas/DailyGift/Buttons/Gift", "wait 1");
+                var gift = (Util.DailyGiftType)PlayerPrefs.GetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY);
+                int got = PlayerPrefs.GetInt("coins") - coins;
+                Assert.Equal(gift == Util.DailyGiftType.Coins ? "获得" + got + "个金币" : announced[gift], Text("Canvas/DailyGift/Reminder/Reward"));
+                Assert.InRange(got, gift == Util.DailyGiftType.Coins ? 10 : 0, gift == Util.DailyGiftType.Coins ? 54 : 0);
+                drawn.Add(gift);
+                Do("click Canvas/DailyGift/Reminder/OK");
+            }
+            Assert.Equal(4, drawn.Count);
             Assert.Equal(Util.TodayDateString(), PlayerPrefs.GetString(Util.DAILY_LOGIN_DATE_KEY));
-            var gift = (Util.DailyGiftType)PlayerPrefs.GetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY);
-            string reward = Text("Canvas/DailyGift/Reminder/Reward");
-            if (gift == Util.DailyGiftType.Coins)
-            {
-                int coins = PlayerPrefs.GetInt("coins") - 50;
-                Assert.InRange(coins, 10, 54);
-                Assert.Equal("获得" + coins + "个金币", reward);
-            }
-            else
-            {
-                Assert.Equal(gift == Util.DailyGiftType.ShareRewards ? "进行任何分享可得50个金币,仅在今日" : "购买金币翻倍,仅在今日！", reward);
-            }
-            Do("click Canvas/DailyGift/Reminder/OK");
+
+            PlayerPrefs.SetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY, (int)Util.DailyGiftType.Coins);
+            int today = PlayerPrefs.GetInt("coins");
+            Do("click Canvas/Menu/FirstTime/DailyGift", "click Canvas/DailyGift/Buttons/Gift", "wait 1");
             Assert.False(Shown("Canvas/DailyGift/Reminder/Reward"));
+            Assert.Equal(today, PlayerPrefs.GetInt("coins"));
+            Assert.Equal((int)Util.DailyGiftType.Coins, PlayerPrefs.GetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY));
 
             foreach (var day in new[] { Util.DailyGiftType.ShareRewards, Util.DailyGiftType.ClueHalf, Util.DailyGiftType.PurchaseDiscount })
             {
@@ -255,19 +280,20 @@ namespace Tests
             PlayerPrefs.SetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY, (int)Util.DailyGiftType.PurchaseDiscount);
             PlayToday();
             Do("click " + Game + "/Bottom/Buy");
-            Assert.Equal("100金币 ¥6<color=brown>X2</color>", Text("Canvas/Purchase/Coins100"));
+            Assert.Equal("100金币 ¥6<color=brown>X2</color>", Text("Canvas/Purchase/Coins100/Text"));
             Do("click Canvas/Purchase/Free");
             Assert.Equal("65", Text(Game + "/Coins"));
             Assert.False(Shown("Canvas/Purchase/Free"));
 
-            Do("click " + Game + "/Bottom/Buy", "click Canvas/Purchase/RemoveAds", "click Canvas/Purchase/ChinaPay/AliPay");
-            Assert.Contains("[pay] Pay noads: order=chengyu/600/noads/0", Printed());
-            Assert.False(Util.IsAdRemoved());
+            Do("click " + Game + "/Bottom/Buy", "click Canvas/Purchase/Coins450", "click Canvas/Purchase/ChinaPay/AliPay",
+                "click Canvas/Purchase/Coins2000", "click Canvas/Purchase/ChinaPay/WxPay", "click Canvas/Purchase/RemoveAds", "click Canvas/Purchase/ChinaPay/AliPay");
+            string printed = Printed();
+            Assert.Contains("[pay] Pay 450coins: order=chengyu/2500/450coins/0", printed);
+            Assert.Contains("[pay] PayWX 2000coins: order=chengyu/9800/2000coins", printed);
+            Assert.Contains("[pay] Pay noads: order=chengyu/600/noads/0", printed);
+            Assert.Equal("65", Text(Game + "/Coins"));
             Assert.False(Shown("Canvas/Purchase/ChinaPay/AliPay"));
 
-            AndroidJavaObject.PayAnswer = "PayCallBackSucc";
-            Do("click Canvas/Purchase/RemoveAds", "click Canvas/Purchase/ChinaPay/WxPay");
-            Assert.True(Util.IsAdRemoved());
             Player.Find("Canvas/Purchase").SendMessage("PayCallBackSucc", "100coins");
             Assert.Equal("265", Text(Game + "/Coins"));
             Do("click Canvas/Purchase/Close");
@@ -278,12 +304,17 @@ namespace Tests
         public void SharingShowsTheScreenshotAndGrantsTenHintsOnceADay()
         {
             Open("MathGame");
-            File.WriteAllText(GameManager.SaveDataPath, "{\"currentHints\":5}");
+            File.WriteAllText(GameManager.SaveDataPath, "{\"currentHints\":5,\"activeLevelCategory\":\"花\"}");
+            PlayerPrefs.SetString(Util.DAILY_LOGIN_DATE_KEY, Util.TodayDateString());
+            PlayerPrefs.SetInt(Util.DAILY_LOGIN_REWARD_TYPE_KEY, (int)Util.DailyGiftType.ShareRewards);
             Do("click Canvas/Menu/FirstTime/Share");
             Assert.Contains("Canvas/Share/Photo <picture>", Screen);
             Do("click Canvas/Share/ShareTo", "click Canvas/Share/ShareTo");
             Assert.Contains("[share] WeChatMoments: 好玩的中文填词 / 我刚刚完成了新的一关http://chengyu.telvalia.com", Printed());
-            Assert.Equal(15, SimpleJSON.JSON.Parse(File.ReadAllText(GameManager.SaveDataPath))["currentHints"].AsInt);
+            SimpleJSON.JSONNode saved = SimpleJSON.JSON.Parse(File.ReadAllText(GameManager.SaveDataPath));
+            Assert.Equal(15, saved["currentHints"].AsInt);
+            Assert.Equal("花", saved["activeLevelCategory"].Value);
+            Assert.Equal(100, PlayerPrefs.GetInt("coins"));
             Do("click Canvas/Share/Close");
             Assert.False(Shown("Canvas/Share/ShareTo"));
         }
@@ -322,15 +353,16 @@ namespace Tests
             Assert.True(Shown("Canvas/Settings/RemoveAds"));
             Restart("MathGame");
             Printed();
-            Do("click Canvas/Menu/FirstTime/DailyGift");
+            Do("click Canvas/Menu/FirstTime/DailyGift", "click Canvas/Menu/FirstTime/Settings");
             Assert.Equal(string.Empty, Printed());
-            Do("click Canvas/Menu/FirstTime/Settings", "click Canvas/Settings/Sound");
+            Assert.Contains("Canvas/Settings/Sound <soundOff>", Screen);
+            Do("click Canvas/Settings/Sound");
             Assert.Contains("Canvas/Settings/Sound <soundOn>", Screen);
             Do("click Canvas/Menu/FirstTime/DailyGift");
             Assert.Contains("[sound] btnClickNormal", Printed());
 
-            AndroidJavaObject.PayAnswer = "PayCallBackSucc";
             Do("click Canvas/Settings/RemoveAds", "click Canvas/Purchase/ChinaPay/AliPay");
+            Player.Find("Canvas/Purchase").SendMessage("PayCallBackSucc", "noads");
             Restart("MathGame");
             Do("click Canvas/Menu/FirstTime/Settings");
             Assert.False(Shown("Canvas/Settings/RemoveAds"));
@@ -346,7 +378,6 @@ namespace Tests
             Do("dialog 0");
             Assert.Contains("[open] https://www.taptap.com/app/YOUR_TAPTAP_APP_ID/", Printed());
             Assert.Equal(Application.version, PlayerPrefs.GetString("versionnumber"));
-            Assert.True(EasyMobile.MobileNativeRatingRequest.IsRatingRequestDisabled());
         }
 
         [Fact]

@@ -26,7 +26,6 @@ namespace Tests
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Data);
             Host.Reset();
             NativeDialogs.Open.Clear();
-            AndroidJavaObject.PayAnswer = "PayCallBackFail";
             Console.SetOut(output);
             Scenes.Register();
         }
@@ -56,6 +55,25 @@ namespace Tests
         protected static string Do(params string[] commands)
         {
             return string.Join("\n", commands.Select(Player.Do));
+        }
+
+        /// <summary>The "[n]" that a path puts after the n-th (from 0) of equal names.</summary>
+        protected static string Nth(int n)
+        {
+            return n > 0 ? "[" + n + "]" : "";
+        }
+
+        /// <summary>Puts off what a scene asks at its start: the native rating request, or the rating popup with its share reminder.</summary>
+        protected static void PutOffRating()
+        {
+            if (NativeDialogs.Open.Count > 0)
+            {
+                Do("dialog 1");
+            }
+            else if (Shown("Canvas/RateUs/Later"))
+            {
+                Do("click Canvas/RateUs/Later");
+            }
         }
 
         protected static string Screen

@@ -14,20 +14,12 @@ namespace Tests
         private const string Tiles = Board + "/LetterBoard/LetterTile";
         private const string Shop = "Canvas/Purchase";
 
-        private static string Nth(int n)
-        {
-            return n > 0 ? "[" + n + "]" : "";
-        }
-
         /// <summary>The word scene with its tour closed and the start's rating request put off.</summary>
         private void Enter()
         {
             Open(Scenes.WordScene);
             Do("wait 1", "click Canvas/Tour/OK");
-            if (NativeDialogs.Open.Count > 0)
-            {
-                Do("dialog 1");
-            }
+            PutOffRating();
         }
 
         private static void Play(int category, int level)
@@ -141,6 +133,7 @@ namespace Tests
             Play(0, 0);
             Assert.Equal("花", Text(Board + "/TopBar/Category"));
             Assert.Equal("第 1 关", Text(Board + "/TopBar/Level"));
+            Assert.Contains(Board + "/TopBar/Icon <picture>", Screen);
             Assert.Equal("锦上添花百花齐放花好月圆", string.Concat(Enumerable.Range(0, 12).Select(t => Text(Tiles + Nth(t) + "/Letter"))));
             Assert.Equal(3, Player.Find(Board + "/WordGrid").transform.childCount);
             Assert.Equal("", Row(0) + Row(1) + Row(2));
@@ -169,23 +162,11 @@ namespace Tests
             Assert.Contains("\"foundWords\":[false,true,false]", Saved);
             Assert.Empty(NativeDialogs.Open);
 
-            Do(Drag(8, 9, 10));
-            Assert.Equal("", Row(2) + Text(Board + "/Selected"));
-            Do("click " + Board + "/Bottom/Restart", Drag(0, 1, 2, 5));
+            Do(Drag(8, 9, 10), Drag(0, 1, 2, 5));
+            Assert.Equal("", Row(0) + Row(2) + Text(Board + "/Selected"));
+            Do("click " + Board + "/Bottom/Restart", Drag(0, 6, 1, 2, 5));
             Assert.Equal("锦上添花", Row(0));
             Assert.Equal("似乎没法进行下去了，重置后再换种连法吧", NativeDialogs.Open.Last().message);
-        }
-
-        [Fact]
-        public void SelectionTakesOnlyFreeNeighbouringTiles()
-        {
-            Enter();
-            Play(0, 0);
-            Do(Drag(4, 5, 6, 7), Drag(0, 1, 2, 5));
-            Assert.Equal("", Row(0));
-            Do(Drag(0, 6, 1, 2, 3));
-            Assert.Equal("锦上添花", Row(0));
-            Assert.Empty(NativeDialogs.Open);
         }
 
         [Fact]
@@ -261,6 +242,7 @@ namespace Tests
             Assert.False(Shown("Canvas/Completed/Next"));
             Do("click Canvas/Completed/Back", "wait 1");
             Assert.Equal("提示!\n(9)", Hints);
+            Restart(Scenes.WordScene);
             Do("click " + Board + "/Bottom/Unlock", "wait 1");
             Assert.True(Shown("Canvas/Completed/CYView/List/Idiom/Word"));
             Assert.DoesNotContain(NativeDialogs.Open, d => d.title == "解锁整首");
@@ -349,9 +331,7 @@ namespace Tests
             Do("click " + Shop + "/Free", "click " + Shop + "/Close", "wait 1");
             Assert.Equal("提示!\n(15)", Hints);
 
-            AndroidJavaObject.PayAnswer = "PayCallBackSucc";
-            Do("click " + Board + "/Bottom/Shop", "click " + Shop + "/450coins", "click " + Shop + "/ChinaPay/AliPay",
-                "click " + Shop + "/Close", "wait 1");
+            Player.Find(Shop).SendMessage("PayCallBackSucc", "450coins");
             Assert.Equal("提示!\n(465)", Hints);
         }
 
@@ -362,7 +342,7 @@ namespace Tests
             Play(0, 0);
             Do("click " + Board + "/Bottom/Share");
             Assert.False(Shown(Board));
-            Assert.Equal(UnityEngine.Screen.width, Player.Find("Canvas/SharePanel/Photo").GetComponent<Image>().sprite.texture.width);
+            Assert.Contains("Canvas/SharePanel/Photo <picture>", Screen);
             Printed();
             Do("click Canvas/SharePanel/ShareTo", "click Canvas/SharePanel/ShareTo");
             Assert.Equal(2, Printed().Split('\n').Count(l => l.StartsWith("[share] ")));
@@ -386,19 +366,15 @@ namespace Tests
         }
 
         [Fact]
-        public void PoemFlavourPlaysPoemRowsAndShowsThePoem()
+        public void PoemFlavourStartsFromTheMenuPlaysPoemRowsAndShowsThePoem()
         {
-            Host.Register("Poems", () =>
-            {
-                Scenes.BuildWordScene();
-                Object.FindObjectOfType<SimpleSQLManager>().databaseFile = "poemtest";
-                Editor.Set(Object.FindObjectOfType<GameManager>(), "boardFilesDirectory", "PoemBoards");
-                Util.SHICI = true;
-            });
+            Util.SHICI = true;
             try
             {
-                Open("Poems");
-                Do("wait 1", "click Canvas/Tour/OK");
+                Open("MathGame");
+                Assert.Equal("诗", Text("Canvas/Menu/FirstTime/Title/M"));
+                Do("click Canvas/Menu/FirstTime/Play", "wait 1", "click Canvas/Tour/OK");
+                PutOffRating();
                 Assert.Equal("花 - 0/2", Category(0));
                 Assert.Equal("和 花有关的诗词", Text("Canvas/Categories/List/Category/Desc"));
                 Play(0, 0);

@@ -1,6 +1,6 @@
 // Stand-in for the mobile-native plug-ins (UM_* services, MNP, MobileNativeMessage,
 // MobileNativeRateUs, SA.Common.Pattern.Singleton): dialogs wait for the player, local
-// notifications are kept and printed, the leaderboard keeps the best score and reports it,
+// notifications are printed, the leaderboard keeps the best score and reports it,
 // purchases are never made.
 using System;
 using System.Collections.Generic;
@@ -98,16 +98,12 @@ public static class MNP
 
 public class UM_NotificationController : SA.Common.Pattern.Singleton<UM_NotificationController>
 {
-    public readonly List<string> Scheduled = new List<string>();
-
     public void CancelAllLocalNotifications()
     {
-        Scheduled.Clear();
     }
 
     public void ScheduleLocalNotification(string title, string message, long seconds)
     {
-        Scheduled.Add(message);
         Console.WriteLine("[notification in " + seconds + " s] " + message);
     }
 }

@@ -1,6 +1,8 @@
-// Stand-in for the JSON reader the game uses: read-only nodes over System.Text.Json. A missing key or
-// index gives an empty node (Value "", AsInt 0, AsArray with Count 0) instead of null.
+// Stand-in for the JSON reader the game uses: nodes over System.Text.Json. A missing key or index
+// gives an empty node (Value "", AsInt 0, AsArray with Count 0) instead of null; setting AsInt on a
+// key of an object writes that key.
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace SimpleJSON
 {
@@ -8,31 +10,34 @@ namespace SimpleJSON
     {
         public static JSONNode Parse(string text)
         {
-            return JSONNode.Wrap(JsonSerializer.Deserialize<JsonElement>(text));
+            return JSONNode.Wrap(JsonNode.Parse(text), null, null);
         }
     }
 
     public class JSONNode
     {
-        internal readonly JsonElement element;
+        internal readonly JsonNode node;
+        private readonly JsonObject parent;
+        private readonly string key;
 
-        internal JSONNode(JsonElement element)
+        internal JSONNode(JsonNode node, JsonObject parent, string key)
         {
-            this.element = element;
+            this.node = node;
+            this.parent = parent;
+            this.key = key;
         }
 
-        internal static JSONNode Wrap(JsonElement element)
+        internal static JSONNode Wrap(JsonNode node, JsonObject parent, string key)
         {
-            return element.ValueKind == JsonValueKind.Array ? new JSONArray(element) : new JSONNode(element);
+            return node is JsonArray ? new JSONArray(node, parent, key) : new JSONNode(node, parent, key);
         }
 
         public JSONNode this[string key]
         {
             get
             {
-                JsonElement child;
-                return element.ValueKind == JsonValueKind.Object && element.TryGetProperty(key, out child)
-                    ? Wrap(child) : new JSONNode(default(JsonElement));
+                JsonObject obj = node as JsonObject;
+                return Wrap(obj != null && obj.ContainsKey(key) ? obj[key] : null, obj, key);
             }
         }
 
@@ -40,8 +45,8 @@ namespace SimpleJSON
         {
             get
             {
-                return element.ValueKind == JsonValueKind.Array && index >= 0 && index < element.GetArrayLength()
-                    ? Wrap(element[index]) : new JSONNode(default(JsonElement));
+                JsonArray array = node as JsonArray;
+                return Wrap(array != null && index >= 0 && index < array.Count ? array[index] : null, null, null);
             }
         }
 
@@ -49,14 +54,14 @@ namespace SimpleJSON
         {
             get
             {
-                switch (element.ValueKind)
+                switch (node == null ? JsonValueKind.Undefined : node.GetValueKind())
                 {
                     case JsonValueKind.String:
-                        return element.GetString();
+                        return node.GetValue<string>();
                     case JsonValueKind.Number:
                     case JsonValueKind.True:
                     case JsonValueKind.False:
-                        return element.GetRawText();
+                        return node.ToJsonString();
                     default:
                         return "";
                 }
@@ -71,6 +76,7 @@ namespace SimpleJSON
                 int.TryParse(Value, out result);
                 return result;
             }
+            set { parent[key] = value; }
         }
 
         public bool AsBool
@@ -85,29 +91,29 @@ namespace SimpleJSON
 
         public JSONArray AsArray
         {
-            get { return this as JSONArray ?? new JSONArray(default(JsonElement)); }
+            get { return this as JSONArray ?? new JSONArray(null, null, null); }
         }
 
         public static implicit operator string(JSONNode node)
         {
-            return node is null || node.element.ValueKind == JsonValueKind.Undefined ? null : node.Value;
+            return node is null || node.node == null ? null : node.Value;
         }
 
         public override string ToString()
         {
-            return element.ValueKind == JsonValueKind.Undefined ? "" : element.GetRawText();
+            return node == null ? "" : node.ToJsonString();
         }
     }
 
     public class JSONArray : JSONNode
     {
-        internal JSONArray(JsonElement element) : base(element)
+        internal JSONArray(JsonNode node, JsonObject parent, string key) : base(node, parent, key)
         {
         }
 
         public int Count
         {
-            get { return element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : 0; }
+            get { return node is JsonArray array ? array.Count : 0; }
         }
     }
 }

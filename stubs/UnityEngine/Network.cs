@@ -57,9 +57,6 @@ namespace UnityEngine
 
     public class AndroidJavaObject
     {
-        /// <summary>What the pay plug-ins send back to the paying object: always unpaid here.</summary>
-        public static string PayAnswer = "PayCallBackFail";
-
         private readonly string receiver;
 
         internal AndroidJavaObject(string receiver)
@@ -67,14 +64,14 @@ namespace UnityEngine
             this.receiver = receiver;
         }
 
-        /// <summary>Pay(order, iap) and PayWX(order, iap): the plug-in reports back to its receiver.</summary>
+        /// <summary>Pay(order, iap) and PayWX(order, iap): the plug-in reports back to its receiver, always unpaid.</summary>
         public void Call(string methodName, params object[] args)
         {
             Console.WriteLine("[pay] " + methodName + " " + args[1] + ": " + args[0]);
             GameObject target = Host.SceneObjects().FirstOrDefault(go => go.name == receiver);
             if (target != null)
             {
-                target.SendMessage(PayAnswer, args[1]);
+                target.SendMessage("PayCallBackFail", args[1]);
             }
         }
     }

@@ -163,11 +163,6 @@ namespace UnityEngine
         {
             return max <= min ? min : random.Next(min, max);
         }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
-        }
     }
 
     /// <summary>The engine's console: messages go to standard error, so the screen stays readable.</summary>
