@@ -576,12 +576,12 @@ public class CrossManager : MonoBehaviour
     }
 
     void OnApplicationQuit(){
-        SingleWord currentWord = allWords[currentSelectWordIndex];
+        SingleWord currentWord = currentSelectWordIndex >= 0 && currentSelectWordIndex < allWords.Count ? allWords[currentSelectWordIndex] : null;
     }
 
     void OnApplicationPause(bool pauseStatus){
         if(pauseStatus){
-            SingleWord currentWord = allWords[currentSelectWordIndex];
+            SingleWord currentWord = currentSelectWordIndex >= 0 && currentSelectWordIndex < allWords.Count ? allWords[currentSelectWordIndex] : null;
         }
     }
 

@@ -325,7 +325,7 @@ public class GameManager : SingletonComponent<GameManager>
             {
                 string sql2 = "SELECT * FROM poems where pkey = ?";
                 sql2 += " and pindex = ";
-                sql2 += i;
+                sql2 += pindexlist[i];
                 List<ChengYu> tlist = dbManager.Query<ChengYu>(sql2, icon.pkey);
 
                 ChengYu[] cyData = new ChengYu[tlist.Count];
@@ -676,6 +676,7 @@ public class GameManager : SingletonComponent<GameManager>
         topLevel++;
         PlayerPrefs.SetInt("toplevel", topLevel);
 
+        UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
         UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
         SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore("toplevel", topLevel);
     }

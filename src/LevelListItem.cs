@@ -27,6 +27,7 @@ public class LevelListItem : MonoBehaviour
         this.categoryName = categoryName;
         this.levelInfo = levelInfo;
         this.onItemClicked = onItemClicked;
+        this.completed = completed;
         //Now level ui has all ready been modified to start from 1 , hence levelInfo + 1
         levelText.text = "第" + (levelInfo + 1) + "关"; 
         wordsText.text = allWords;

@@ -10,7 +10,7 @@ public static class PushManager
         Debug.Log("==== start add local push ==== " + reminderText);
 
         UM_NotificationController.Instance.CancelAllLocalNotifications();
-        UM_NotificationController.Instance.ScheduleLocalNotification(string.Empty, reminderText, 84600);
+        UM_NotificationController.Instance.ScheduleLocalNotification(string.Empty, reminderText, 86400);
     }
 
     public static void AddLocalPush(SingleWord word = null)
@@ -22,7 +22,7 @@ public static class PushManager
             UM_NotificationController.Instance.ScheduleLocalNotification(string.Empty, "其中一个词语:" + word.clue + " -- " + word.WordKey, 172800);
         }
         
-        UM_NotificationController.Instance.ScheduleLocalNotification(string.Empty, "来领取你的每日礼物吧!", 84600);
+        UM_NotificationController.Instance.ScheduleLocalNotification(string.Empty, "来领取你的每日礼物吧!", 86400);
 
     }
 

@@ -178,7 +178,8 @@ public class ScreenUIManager : MonoBehaviour
             rateUsPopup.SetAppleId("YOUR_IDIOMS_APPLE_ID");
         }
 
-        rateUsPopup.SetAndroidAppUrl("" + 0);
+        rateUsPopup.SetAndroidAppUrl(
+            "http://a.app.qq.com/o/simple.jsp?pkgname=YOUR_ANDROID_PACKAGE_NAME");
         rateUsPopup.OnComplete += OnRatePopUpCloseAgain;
         rateUsPopup.Start();
     }
@@ -792,9 +793,9 @@ public class TuiJian : MonoBehaviour
         s.Append(deadPoint);
         s.Append(textFadeOut);
         s.Append(textFadeIn);
-        s.Append(deadPoint);
-        s.Append(leftShake);
-        s.Append(rightShake);
+        s.Append(container.transform.DOPunchRotation(new Vector3(0f, 0f, 0f), 1.5f, 1, 1));
+        s.Append(container.transform.DOPunchRotation(new Vector3(0f, 0f, 8f), 0.4f, 1, 1));
+        s.Append(container.transform.DOPunchRotation(new Vector3(0f, 0f, -8f), 0.4f, 1, 1));
         s.Append(deadPointAndSetIcon);
         s.SetLoops(-1);
     }

@@ -126,6 +126,7 @@ public class SuccManager : MonoBehaviour
             else
             {
             
+            UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
             UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
             SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore("toplevel", finishedLevel);
 

@@ -309,7 +309,7 @@ public static class Util
 
         // Cancelling first leaves only this notification pending.
         SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.CancelAllLocalNotifications();
-        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", reminderText, 84600);
+        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", reminderText, 86400);
     }
 
     public static void AddLocalPush(SingleWord word = null)
@@ -322,7 +322,7 @@ public static class Util
         {
             SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "其中一个词语:"+ word.clue + " -- "+ word.WordKey, (long)(60 * 60 * 24 * 2));
         }
-        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "来领取你的每日礼物吧!", 84600);
+        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "来领取你的每日礼物吧!", 86400);
         SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "据科学研究,文化会提升一个人的气质,快来填词吧!", (long)(60 * 60 * 24 * 2));
         SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "今天还差一个学霸,你是吗,来填词吧!", (long)(60 * 60 * 24 * 4));
     }

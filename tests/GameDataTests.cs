@@ -68,6 +68,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TileAndWordHoldingEachOtherAreCopiedAndStoredOnce()
+        {
+            var tile = new GDESingleTilesData(NewKey()) { word = "心" };
+            var word = new GDESingleWordData(NewKey()) { tiles = new List<GDESingleTilesData> { tile } };
+            tile.wordList = new List<GDESingleWordData> { word };
+            var copy = tile.DeepClone();
+            Assert.NotEqual(word.Key, copy.wordList[0].Key);
+            Assert.Same(copy, copy.wordList[0].tiles[0]);
+
+            tile.UpdateCustomItems(false);
+            var storedWord = new GDESingleWordData(word.Key);
+            storedWord.LoadFromSavedData(word.Key);
+            Assert.Equal(tile.Key, storedWord.tiles[0].Key);
+        }
+
+        [Fact]
         public void ResetsRestoreDefaultsAndDropStoredValues()
         {
             var level = new GDELevelsData(NewKey()) { done = true, levelID = 3, content = "c" };

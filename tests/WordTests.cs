@@ -100,6 +100,28 @@ namespace Tests
             Assert.Equal("山", Text(Board + "/TopBar/Category"));
             Assert.Equal("提示!\n(15)", Hints);
             Assert.Empty(NativeDialogs.Open);
+
+            // After an update the rating asks again, and rating opens the store page.
+            PlayerPrefs.SetString("versionnumber", "0.9");
+            Do("click " + Board + "/Bottom/Back", "wait 1", "click Canvas/Levels/Back", "wait 1", "click Canvas/Categories/List/Category[2]", "wait 1");
+            Assert.Equal("感谢您的升级，五星好评我们会赠送您10个提示！", NativeDialogs.Open.Single().message);
+            Printed();
+            Do("dialog 0");
+            Assert.Contains("[open] http://a.app.qq.com/o/simple.jsp?pkgname=YOUR_ANDROID_PACKAGE_NAME", Printed());
+        }
+
+        [Fact]
+        public void LevelsTakeTheirIdiomsByTheStoredLevelIndex()
+        {
+            Open(Scenes.WordScene);
+            GameManager.Instance.dbManager.Query<int>("update poems set pindex = pindex + 1 where pkey = ?", "树");
+            PlayerPrefs.SetInt("树", 0);
+            File.WriteAllText(GameManager.SaveDataPath, "{\"currentHints\":5}");
+            Restart(Scenes.WordScene);
+            Do("wait 1", "click Canvas/Tour/OK");
+            PutOffRating();
+            Do("click Canvas/Categories/List/Category[1]", "wait 1");
+            Assert.Equal("玉树临风 火树银花 独树一帜 ", Text("Canvas/Levels/List/Level/Words"));
         }
 
         [Fact]
@@ -138,7 +160,7 @@ namespace Tests
             Assert.Equal(3, Player.Find(Board + "/WordGrid").transform.childCount);
             Assert.Equal("", Row(0) + Row(1) + Row(2));
             Assert.Equal("提示!\n(5)", Hints);
-            Assert.Contains("[notification in 84600 s] 锦上添花 百花齐放 花好月圆", Printed());
+            Assert.Contains("[notification in 86400 s] 锦上添花 百花齐放 花好月圆", Printed());
         }
 
         [Fact]

@@ -30,6 +30,14 @@ namespace GameDataEditor
         private GameObject _tile;
         public List<GDESingleWordData> wordList;
 
+        /// <summary>
+        /// Tiles and words hold each other in lists, so an update, deep clone or reset that walks
+        /// from one to the other comes back to records it has met. Each record met is kept here by
+        /// key (a deep clone keeps its copy) until the call that began the walk ends, and is not
+        /// walked again.
+        /// </summary>
+        internal static readonly Dictionary<string, IGDEData> walkedRecords = new Dictionary<string, IGDEData>();
+
         public float positionX
         {
             get { return _positionX; }
@@ -106,18 +114,34 @@ namespace GameDataEditor
         }
 
         /// <summary>
-        /// Words and tiles hold each other in lists, so this recursion ends only if no tile reaches
-        /// itself through its words.
+        /// Words and tiles hold each other in lists; the lists of a record that this walk has met
+        /// already are not walked again.
         /// </summary>
         public override void UpdateCustomItems(bool rebuildKeyList)
         {
         
-            if (wordList != null)
+            if (walkedRecords.ContainsKey(_key))
             {
-                for(int i = 0; i < wordList.Count; i++)
+                return;
+            }
+            walkedRecords[_key] = this;
+            bool firstWalked = walkedRecords.Count == 1;
+            try
+            {
+                if (wordList != null)
                 {
-                    GDEDataManager.UpdateItem(wordList[i], rebuildKeyList);
-                    wordList[i].UpdateCustomItems(rebuildKeyList);
+                    for(int i = 0; i < wordList.Count; i++)
+                    {
+                        GDEDataManager.UpdateItem(wordList[i], rebuildKeyList);
+                        wordList[i].UpdateCustomItems(rebuildKeyList);
+                    }
+                }
+            }
+            finally
+            {
+                if (firstWalked)
+                {
+                    walkedRecords.Clear();
                 }
             }
         }
@@ -179,18 +203,35 @@ namespace GameDataEditor
 
         public GDESingleTilesData DeepClone()
         {
-            var newGDESingleTilesData = ShallowClone();
-            // The shared words are replaced by copies, each with its own key. Storing the new list
-            // then overwrites the one ShallowClone stored.
-            newGDESingleTilesData.wordList = new List<GDESingleWordData>();
-            if (wordList != null)
+            IGDEData walked;
+            if (walkedRecords.TryGetValue(_key, out walked))
             {
-                foreach(var item in wordList)
+                return (GDESingleTilesData)walked;
+            }
+            bool firstWalked = walkedRecords.Count == 0;
+            var newGDESingleTilesData = ShallowClone();
+            walkedRecords[_key] = newGDESingleTilesData;
+            try
+            {
+                // The shared words are replaced by copies, each with its own key. Storing the new list
+                // then overwrites the one ShallowClone stored.
+                newGDESingleTilesData.wordList = new List<GDESingleWordData>();
+                if (wordList != null)
                 {
-                    newGDESingleTilesData.wordList.Add(item.DeepClone());
+                    foreach(var item in wordList)
+                    {
+                        newGDESingleTilesData.wordList.Add(item.DeepClone());
+                    }
+                }
+                newGDESingleTilesData.Set_wordList();
+            }
+            finally
+            {
+                if (firstWalked)
+                {
+                    walkedRecords.Clear();
                 }
             }
-            newGDESingleTilesData.Set_wordList();
 
             return newGDESingleTilesData;
         }
@@ -242,18 +283,34 @@ namespace GameDataEditor
 
         public void ResetAll()
         {
-            GDEDataManager.ResetToDefault(_key, tileKey);
-            GDEDataManager.ResetToDefault(_key, wordListKey);
-            GDEDataManager.ResetToDefault(_key, positionXKey);
-            GDEDataManager.ResetToDefault(_key, positionYKey);
-            GDEDataManager.ResetToDefault(_key, wordKey);
-            // This recurses into the child words before the fields are reloaded below.
-            Reset_wordList();
+            if (walkedRecords.ContainsKey(_key))
+            {
+                return;
+            }
+            walkedRecords[_key] = this;
+            bool firstWalked = walkedRecords.Count == 1;
+            try
+            {
+                GDEDataManager.ResetToDefault(_key, tileKey);
+                GDEDataManager.ResetToDefault(_key, wordListKey);
+                GDEDataManager.ResetToDefault(_key, positionXKey);
+                GDEDataManager.ResetToDefault(_key, positionYKey);
+                GDEDataManager.ResetToDefault(_key, wordKey);
+                // This recurses into the child words before the fields are reloaded below.
+                Reset_wordList();
 
-            Dictionary<string, object> dict;
-            GDEDataManager.Get(_key, out dict);
-            // Every cached field is reloaded from the reset values.
-            LoadFromDict(_key, dict);
+                Dictionary<string, object> dict;
+                GDEDataManager.Get(_key, out dict);
+                // Every cached field is reloaded from the reset values.
+                LoadFromDict(_key, dict);
+            }
+            finally
+            {
+                if (firstWalked)
+                {
+                    walkedRecords.Clear();
+                }
+            }
         }
     }
 }

@@ -101,18 +101,34 @@ namespace GameDataEditor
         }
 
         /// <summary>
-        /// Tiles hold word lists in turn, so this recursion ends only if no word reaches itself
-        /// through its tiles.
+        /// Tiles hold word lists in turn; the lists of a record that this walk has met already are
+        /// not walked again.
         /// </summary>
         public override void UpdateCustomItems(bool rebuildKeyList)
         {
         
-            if (tiles != null)
+            if (GDESingleTilesData.walkedRecords.ContainsKey(_key))
             {
-                for(int i = 0; i < tiles.Count; i++)
+                return;
+            }
+            GDESingleTilesData.walkedRecords[_key] = this;
+            bool firstWalked = GDESingleTilesData.walkedRecords.Count == 1;
+            try
+            {
+                if (tiles != null)
                 {
-                    GDEDataManager.UpdateItem(tiles[i], rebuildKeyList);
-                    tiles[i].UpdateCustomItems(rebuildKeyList);
+                    for(int i = 0; i < tiles.Count; i++)
+                    {
+                        GDEDataManager.UpdateItem(tiles[i], rebuildKeyList);
+                        tiles[i].UpdateCustomItems(rebuildKeyList);
+                    }
+                }
+            }
+            finally
+            {
+                if (firstWalked)
+                {
+                    GDESingleTilesData.walkedRecords.Clear();
                 }
             }
         }
@@ -165,18 +181,35 @@ namespace GameDataEditor
 
         public GDESingleWordData DeepClone()
         {
-            var newGDESingleWordData = ShallowClone();
-            // Each tile is deep cloned, so its word lists are copied as well. The new list then
-            // overwrites the shallow one stored above.
-            newGDESingleWordData.tiles = new List<GDESingleTilesData>();
-            if (tiles != null)
+            IGDEData walked;
+            if (GDESingleTilesData.walkedRecords.TryGetValue(_key, out walked))
             {
-                foreach(var item in tiles)
+                return (GDESingleWordData)walked;
+            }
+            bool firstWalked = GDESingleTilesData.walkedRecords.Count == 0;
+            var newGDESingleWordData = ShallowClone();
+            GDESingleTilesData.walkedRecords[_key] = newGDESingleWordData;
+            try
+            {
+                // Each tile is deep cloned, so its word lists are copied as well. The new list then
+                // overwrites the shallow one stored above.
+                newGDESingleWordData.tiles = new List<GDESingleTilesData>();
+                if (tiles != null)
                 {
-                    newGDESingleWordData.tiles.Add(item.DeepClone());
+                    foreach(var item in tiles)
+                    {
+                        newGDESingleWordData.tiles.Add(item.DeepClone());
+                    }
+                }
+                newGDESingleWordData.Set_tiles();
+            }
+            finally
+            {
+                if (firstWalked)
+                {
+                    GDESingleTilesData.walkedRecords.Clear();
                 }
             }
-            newGDESingleWordData.Set_tiles();
 
             return newGDESingleWordData;
         }
@@ -226,17 +259,33 @@ namespace GameDataEditor
 
         public void ResetAll()
         {
-            GDEDataManager.ResetToDefault(_key, levelIDKey);
-            GDEDataManager.ResetToDefault(_key, doneKey);
-            GDEDataManager.ResetToDefault(_key, tilesKey);
-            GDEDataManager.ResetToDefault(_key, horizontalKey);
-            GDEDataManager.ResetToDefault(_key, descKey);
-            // This recurses into the tiles before the fields are reloaded.
-            Reset_tiles();
+            if (GDESingleTilesData.walkedRecords.ContainsKey(_key))
+            {
+                return;
+            }
+            GDESingleTilesData.walkedRecords[_key] = this;
+            bool firstWalked = GDESingleTilesData.walkedRecords.Count == 1;
+            try
+            {
+                GDEDataManager.ResetToDefault(_key, levelIDKey);
+                GDEDataManager.ResetToDefault(_key, doneKey);
+                GDEDataManager.ResetToDefault(_key, tilesKey);
+                GDEDataManager.ResetToDefault(_key, horizontalKey);
+                GDEDataManager.ResetToDefault(_key, descKey);
+                // This recurses into the tiles before the fields are reloaded.
+                Reset_tiles();
 
-            Dictionary<string, object> dict;
-            GDEDataManager.Get(_key, out dict);
-            LoadFromDict(_key, dict);
+                Dictionary<string, object> dict;
+                GDEDataManager.Get(_key, out dict);
+                LoadFromDict(_key, dict);
+            }
+            finally
+            {
+                if (firstWalked)
+                {
+                    GDESingleTilesData.walkedRecords.Clear();
+                }
+            }
         }
     }
 }

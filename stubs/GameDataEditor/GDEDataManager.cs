@@ -42,17 +42,37 @@ namespace GameDataEditor
             return list == null ? null : new List<T>(list);
         }
 
+        private static readonly Dictionary<string, IGDEData> loading = new Dictionary<string, IGDEData>();
+
         /// <summary>
-        /// Records of type T for the keys, each loaded from its saved values.
+        /// Records of type T for the keys, each loaded from its saved values. Records can hold each
+        /// other in lists, so a key met again while its record loads gives that same record.
         /// </summary>
         internal static List<T> Records<T>(List<string> keys) where T : IGDEData
         {
-            return keys.ConvertAll(key =>
+            bool first = loading.Count == 0;
+            try
             {
-                T item = (T)Activator.CreateInstance(typeof(T), key);
-                item.LoadFromSavedData(key);
-                return item;
-            });
+                return keys.ConvertAll(key =>
+                {
+                    IGDEData loaded;
+                    if (loading.TryGetValue(key, out loaded))
+                    {
+                        return (T)loaded;
+                    }
+                    T item = (T)Activator.CreateInstance(typeof(T), key);
+                    loading[key] = item;
+                    item.LoadFromSavedData(key);
+                    return item;
+                });
+            }
+            finally
+            {
+                if (first)
+                {
+                    loading.Clear();
+                }
+            }
         }
 
         /// <summary>
