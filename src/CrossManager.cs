@@ -196,7 +196,7 @@ public class CrossManager : MonoBehaviour
     }
 
     private void createTile(SingleTile sTile){
-        GameObject newTile = Instantiate(tile) as GameObject; //instantiate a tile,save it for late use
+        GameObject newTile = Instantiate(tile); //instantiate a tile,save it for late use
         MultiTagsHelperMethods.AddTag(newTile, ""+sTile.word1);
         if(sTile.word2 != 0){
             MultiTagsHelperMethods.AddTag(newTile, ""+sTile.word2);
@@ -485,7 +485,7 @@ public class CrossManager : MonoBehaviour
                                 orderby GridRanking(go.transform.position)
                                 select go).ToArray(); 
         foreach(GameObject tile in sortedTiles){
-            var obj = Instantiate(myParticleSystem) as GameObject;
+            var obj = Instantiate(myParticleSystem);
             obj.transform.localScale = new Vector3(1, 1, 1);
             obj.transform.SetParent(tile.transform,false);
             gos.Add(obj);

@@ -119,7 +119,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
             int maxY = 0;
             // This caps the placement attempts at the square of the remaining count, e.g. 4 words
             // left allow 16 tries, so words that never fit cannot loop forever.
-            int maxCycle = Mathf.FloorToInt((float)(wordListToGeneratePuzzleFrom.Count * wordListToGeneratePuzzleFrom.Count));
+            int maxCycle = Mathf.FloorToInt(wordListToGeneratePuzzleFrom.Count * wordListToGeneratePuzzleFrom.Count);
             int cycles = 0;
             int lastWordLocation = 0;
 
@@ -211,7 +211,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
 
             var w = maxX - minX;
             var h = maxY - minY;
-            float length = (float)Mathf.Sqrt(w * w + h * h);
+            float length = Mathf.Sqrt(w * w + h * h);
             var wordCountInASet = wordsUsed.Count;
             // The comparison is strict, so among attempts with equal word counts the earliest one
             // is kept.

@@ -37,7 +37,7 @@ public static class MultiTagsHelperMethods
         {
             // Creates the component on first use, so callers need not add MultiTags themselves.
             go.AddComponent<MultiTags>();
-            CGC = go.GetComponent<MultiTags>() as MultiTags;
+            CGC = go.GetComponent<MultiTags>();
         }
 
 

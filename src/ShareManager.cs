@@ -61,8 +61,8 @@ public class ShareManager : MonoBehaviour
         float height = 1000f;
         // Height is fixed at 1000 and width keeps the texture's aspect ratio. For example, a
         // 720x1280 texture gives 720*1000/1280 = 562.5 wide.
-        rt.sizeDelta = new Vector2((float)imageTexture.width * height / imageTexture.height, height);
-        showImage.sprite = Sprite.Create(imageTexture, new Rect(0, 0, (float)imageTexture.width, (float)imageTexture.height), new Vector2(0.5f, 0.5f), 1);
+        rt.sizeDelta = new Vector2(imageTexture.width * height / imageTexture.height, height);
+        showImage.sprite = Sprite.Create(imageTexture, new Rect(0, 0, imageTexture.width, imageTexture.height), new Vector2(0.5f, 0.5f), 1);
         RectTransform rect = this.transform as RectTransform;
         // down=true moves the panel half a canvas height below centre. down=false moves it half a
         // height above.

@@ -14,13 +14,13 @@ public class SingleTile {
 
     public string text { get; set; }
 
-    [Default((object)0)]
+    [Default(0)]
     public int word1 { get; set; }
 
-    [Default((object)0)]
+    [Default(0)]
     public int word2 { get; set; }
 
-    [Default((object)0)]
+    [Default(0)]
     public int levelID { get; set; }
 
     public string xClue { get; set; }

@@ -288,7 +288,7 @@ public static class Util
     {
         // The format follows the current culture and local time, so stored dates only match
         // strings produced under the same culture.
-        return DateTime.Now.ToShortDateString().ToString();
+        return DateTime.Now.ToShortDateString();
     }
 
     public static float RandomRange(float min, float max)
@@ -320,11 +320,11 @@ public static class Util
         // 60*60*24*4 = 345600.
         if(word != null)
         {
-            SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "其中一个词语:"+ word.clue + " -- "+ word.WordKey, (long)(60 * 60 * 24 * 2));
+            SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "其中一个词语:"+ word.clue + " -- "+ word.WordKey, 60 * 60 * 24 * 2);
         }
         SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "来领取你的每日礼物吧!", 86400);
-        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "据科学研究,文化会提升一个人的气质,快来填词吧!", (long)(60 * 60 * 24 * 2));
-        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "今天还差一个学霸,你是吗,来填词吧!", (long)(60 * 60 * 24 * 4));
+        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "据科学研究,文化会提升一个人的气质,快来填词吧!", 60 * 60 * 24 * 2);
+        SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("", "今天还差一个学霸,你是吗,来填词吧!", 60 * 60 * 24 * 4);
     }
 
     public static void TapTapRatingCallback(MobileNativeRatingRequest.UserAction action)

@@ -139,7 +139,7 @@ public class WordShareManager : MonoBehaviour
         content.SetImagePath(old_name);
         content.SetTitle(Util.SHARE_TITLE);
         content.SetUrl(Util.LandingPage);
-        content.SetShareType((int)ContentType.Image);
+        content.SetShareType(ContentType.Image);
         content.SetShareContentCustomize(PlatformType.WeChat, content);
         content.SetShareContentCustomize(PlatformType.WeChatMoments, content);
         ssdk.shareHandler = this.ShareResultHandler;
