@@ -257,7 +257,6 @@ public class CrossManager : MonoBehaviour
                     var sortedTilesForWord = (from go in sameWordTiles
                                     orderby GridRanking(go.transform.localPosition)
                                     select go).ToArray(); 
-                    bool firstTile = false;
 
                     for (int j = 0; j < sortedTilesForWord.Length; j++)
                     {
@@ -266,12 +265,10 @@ public class CrossManager : MonoBehaviour
                         
                         if (j==0) 
                         {
-                            firstTile = true;
                             go.transform.Find("Frame").gameObject.SetActive(true);
                         }
                     }
                     currentSelectWordIndex = i;
-                    SingleWord same = allWords[i];
                     break;
                 }
             }
@@ -363,7 +360,7 @@ public class CrossManager : MonoBehaviour
                 bool nextLevelExists;
                              
                 string nexLevelQuery = "select * from AllLevel where LevelID = ?";
-                AllLevel nextLevel = dbManager.QueryFirstRecord<AllLevel>(out nextLevelExists, nexLevelQuery, selectedLevel + 1);
+                dbManager.QueryFirstRecord<AllLevel>(out nextLevelExists, nexLevelQuery, selectedLevel + 1);
 
                 storeLevelDone();
                 int level = PlayerPrefs.GetInt("level") + 1;
@@ -419,7 +416,7 @@ public class CrossManager : MonoBehaviour
                                     bool nextLevelExists;
                              
                                     string nexLevelQuery = "select * from AllLevel where LevelID = ?";
-                                    AllLevel nextLevel = dbManager.QueryFirstRecord<AllLevel>(out nextLevelExists, nexLevelQuery, selectedLevel + 1);
+                                    dbManager.QueryFirstRecord<AllLevel>(out nextLevelExists, nexLevelQuery, selectedLevel + 1);
 
                                     storeLevelDone();
                                     int level = PlayerPrefs.GetInt("level") + 1;
@@ -576,13 +573,9 @@ public class CrossManager : MonoBehaviour
     }
 
     void OnApplicationQuit(){
-        SingleWord currentWord = currentSelectWordIndex >= 0 && currentSelectWordIndex < allWords.Count ? allWords[currentSelectWordIndex] : null;
     }
 
     void OnApplicationPause(bool pauseStatus){
-        if(pauseStatus){
-            SingleWord currentWord = currentSelectWordIndex >= 0 && currentSelectWordIndex < allWords.Count ? allWords[currentSelectWordIndex] : null;
-        }
     }
 
     public void GameAdHandler(){

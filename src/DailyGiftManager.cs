@@ -114,8 +114,7 @@ public class DailyGiftManager : MonoBehaviour {
         if (gType == Util.DailyGiftType.Coins) {
             // Grants 10 to 54 coins.
             coins = Random.Range(10, 55);
-            int c = PlayerPrefs.GetInt("coins"); 
-            PlayerPrefs.SetInt("coins", c += coins);
+            PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + coins);
         }
 
         // Today's date and the gift type are stored in PlayerPrefs.

@@ -328,9 +328,6 @@ public class GameManager : SingletonComponent<GameManager>
                 sql2 += pindexlist[i];
                 List<ChengYu> tlist = dbManager.Query<ChengYu>(sql2, icon.pkey);
 
-                ChengYu[] cyData = new ChengYu[tlist.Count];
-
-
                 string[] cy_words = new string[tlist.Count];
                 string[] cy_contents = new string[tlist.Count];
                 string[] cy_derivations = new string[tlist.Count];

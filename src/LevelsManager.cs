@@ -27,13 +27,12 @@ public class LevelsManager : MonoBehaviour {
         scrollView.fromIndex = level;
         scrollView.Setup(num);
         //all the buttons upadate themself
-        ButtonClickLevel[] tr = itemContent.GetComponentsInChildren<ButtonClickLevel>();
+        ButtonClickLevel[] levelButtons = itemContent.GetComponentsInChildren<ButtonClickLevel>();
 
         // Each button reloads with its child index as its slot in the scroll view.
-        for (int i = 0; i < tr.Length; i++) {
+        for (int i = 0; i < levelButtons.Length; i++) {
             Debug.Log(" === reload === " + i);
-            ButtonClickLevel ss = tr[i];
-            ss.Reload(scrollView, i);
+            levelButtons[i].Reload(scrollView, i);
         }
 
     }

@@ -312,9 +312,6 @@ public class ScreenUIManager : MonoBehaviour
         }
 
         levelListContainer.transform.DOLocalMoveY(0, 0.5f).SetEase(Ease.InBack);
-
-        RectTransform rt = (RectTransform) transform;
-        Rect rect = rt.rect;
     }
 
     /// <summary>
@@ -779,7 +776,7 @@ public class TuiJian : MonoBehaviour
         Icon.sprite = allTuijian[currentTuijianIndex].icon;
         Title.text = allTuijian[currentTuijianIndex].name;
         Sequence s = DOTween.Sequence();
-        var bum = container.transform.DOPunchScale(new Vector3(0.2f, 0.2f, 1), 0.2f, 2, 1);
+        container.transform.DOPunchScale(new Vector3(0.2f, 0.2f, 1), 0.2f, 2, 1);
         var leftShake = container.transform.DOPunchRotation(new Vector3(0f, 0f, 8f), 0.4f, 1, 1);
         var rightShake = container.transform.DOPunchRotation(new Vector3(0f, 0f, -8f), 0.4f, 1, 1);
         var deadPoint = container.transform.DOPunchRotation(new Vector3(0f, 0f, 0f), 1.5f, 1, 1);

@@ -121,16 +121,14 @@ public class ShareManager : MonoBehaviour
     
     private void ShareCallBackSucc(string iap)
     {
-        ResponseState state = ResponseState.Success;
         // These callbacks pass a null result, which is why the Fail branch checks result before
         // indexing it.
-        ShareResultHandler(1, state, PlatformType.WeChat, null);
+        ShareResultHandler(1, ResponseState.Success, PlatformType.WeChat, null);
     }
 
     private void ShareCallBackFail(string iap)
     {
-        ResponseState state = ResponseState.Fail;
-        ShareResultHandler(1, state, PlatformType.WeChat, null);
+        ShareResultHandler(1, ResponseState.Fail, PlatformType.WeChat, null);
     }
 
     void ShareResultHandler(int reqID, ResponseState state, PlatformType type, System.Collections.Hashtable result)

@@ -39,8 +39,6 @@ public class WordPurchaseManager : MonoBehaviour
 
     void Start()
     {
-        RectTransform canvasTransform = (RectTransform)canvasOb.transform;
-        RectTransform rectTransform = (RectTransform)this.transform;
     }
 
 

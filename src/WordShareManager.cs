@@ -48,8 +48,6 @@ public class WordShareManager : MonoBehaviour
     void Start()
     {
         GameAdHandler();
-        RectTransform canvasTransform = (RectTransform)canvasOb.transform;
-        RectTransform rectTransform = (RectTransform)this.transform;
 
         if (!ssdk.IsClientValid(PlatformType.WeChat))
         {
@@ -149,15 +147,13 @@ public class WordShareManager : MonoBehaviour
     private void ShareCallBackSucc(String iap)
     {
         Debug.Log(" share back succ !");
-        cn.sharesdk.unity3d.ResponseState state = cn.sharesdk.unity3d.ResponseState.Success;
-        this.ShareResultHandler(1, state, cn.sharesdk.unity3d.PlatformType.WeChat, null);
+        this.ShareResultHandler(1, cn.sharesdk.unity3d.ResponseState.Success, cn.sharesdk.unity3d.PlatformType.WeChat, null);
     }
 
     private void ShareCallBackFail(String iap)
     {
         Debug.Log(" share back failed !");
-        cn.sharesdk.unity3d.ResponseState state = cn.sharesdk.unity3d.ResponseState.Fail;
-        this.ShareResultHandler(1, state, cn.sharesdk.unity3d.PlatformType.WeChat, null);
+        this.ShareResultHandler(1, cn.sharesdk.unity3d.ResponseState.Fail, cn.sharesdk.unity3d.PlatformType.WeChat, null);
     }
 
 

@@ -182,9 +182,7 @@ namespace GameDataEditor
         /// </summary>
         public GDELevelsData DeepClone()
         {
-            var val = this.ShallowClone();
-
-            return val;
+            return this.ShallowClone();
         }
 
         /** Set the value of done to defaults in game data editor */

@@ -99,9 +99,7 @@ namespace GameDataEditor
         {
             // This is identical to ShallowClone: scene objects are referenced and never
             // duplicated.
-            var newGDETilesData = ShallowClone();
-
-            return newGDETilesData;
+            return ShallowClone();
         }
         public void Reset_levelID()
         {

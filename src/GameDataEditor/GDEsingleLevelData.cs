@@ -203,9 +203,7 @@ namespace GameDataEditor
         /// </summary>
         public GDEsingleLevelData DeepClone()
         {
-            var val = this.ShallowClone();
-
-            return val;
+            return this.ShallowClone();
         }
 
         /** Set the value of done to defaults in game data editor */
