@@ -8,15 +8,15 @@ public static class MultiTagsHelperMethods
     {
 
         // Returns false without adding a MultiTags component.
-        MultiTags CGC = go.GetComponent<MultiTags>();
+        MultiTags multiTags = go.GetComponent<MultiTags>();
 
-        if (CGC == null)
+        if (multiTags == null)
         {
             return false;
         }
         else
         {
-            foreach (MT tag in CGC.localTagList)
+            foreach (MT tag in multiTags.localTagList)
             {
                 // Tag names are compared ignoring case under the current culture.
                 if (string.Equals(tag.Name, tagToCheck, StringComparison.CurrentCultureIgnoreCase))
@@ -31,50 +31,50 @@ public static class MultiTagsHelperMethods
 
     public static void AddTag(this GameObject go, string newTag)
     {
-        MultiTags CGC = go.GetComponent<MultiTags>();
+        MultiTags multiTags = go.GetComponent<MultiTags>();
 
-        if (CGC == null)
+        if (multiTags == null)
         {
             // Creates the component on first use, so callers need not add MultiTags themselves.
             go.AddComponent<MultiTags>();
-            CGC = go.GetComponent<MultiTags>();
+            multiTags = go.GetComponent<MultiTags>();
         }
 
 
         // A name that matches an existing tag, ignoring case, is not added again. The new item's
         // ID stays 0.
-        if (!CGC.HasTagPrivate(newTag))
+        if (!multiTags.HasTagPrivate(newTag))
         {
             MT newItem = new MT();
             newItem.Name = newTag;
-            CGC.localTagList.Add(newItem);
+            multiTags.localTagList.Add(newItem);
         }
 
     }
 
     public static void RemoveTag(this GameObject go, string tag)
     {
-        MultiTags CGC = go.GetComponent<MultiTags>();
+        MultiTags multiTags = go.GetComponent<MultiTags>();
 
-        if (CGC == null)
+        if (multiTags == null)
         {
             return;
         }
 
-        MT foundedItem = CGC.GetTagItem(tag);
+        MT foundedItem = multiTags.GetTagItem(tag);
         if (foundedItem == null)
         {
             return;
         }
 
         // Removes only the first case-insensitive match.
-        CGC.localTagList.Remove(foundedItem);
+        multiTags.localTagList.Remove(foundedItem);
     }
 
-    static bool HasTagPrivate(this MultiTags go, string tagToCheck)
+    static bool HasTagPrivate(this MultiTags multiTags, string tagToCheck)
     {
 
-        foreach (MT tag in go.localTagList)
+        foreach (MT tag in multiTags.localTagList)
         {
             if (string.Equals(tag.Name, tagToCheck, StringComparison.CurrentCultureIgnoreCase))
             {
@@ -85,11 +85,11 @@ public static class MultiTagsHelperMethods
 
     }
 
-    static MT GetTagItem(this MultiTags CGC, string tagToCheck)
+    static MT GetTagItem(this MultiTags multiTags, string tagToCheck)
     {
         
 
-        foreach (MT tag in CGC.localTagList)
+        foreach (MT tag in multiTags.localTagList)
         {
             if (string.Equals(tag.Name, tagToCheck, StringComparison.CurrentCultureIgnoreCase))
             {

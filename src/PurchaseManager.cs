@@ -31,8 +31,8 @@ public class PurchaseManager : MonoBehaviour {
 
     private void Start()
     {
-        int works = PlayerPrefs.GetInt("initedcoins");
-        if (works == 0)
+        int initedCoins = PlayerPrefs.GetInt("initedcoins");
+        if (initedCoins == 0)
         {
             PlayerPrefs.SetInt("initedcoins", 1);
             PlayerPrefs.SetInt("coins", 50);

@@ -591,19 +591,19 @@ public class ScreenUIManager : MonoBehaviour
     private void OnCategoryItemClicked(string categoryName, bool completed)
     {
         soundManager.BtnClickNormal();
-        bool weather = false;
+        bool locked = false;
         if (Util.SHICI)
         {
-            weather = categoryName != "花" &&
+            locked = categoryName != "花" &&
                       categoryName != "雨";
         }
         else
         {
-            weather = categoryName != "花" &&
+            locked = categoryName != "花" &&
                       categoryName != "树";
         }
 
-        if (weather && !inReview && !Util.ratedAnyVersion())
+        if (locked && !inReview && !Util.ratedAnyVersion())
         {
             Debug.Log(" === rate pop up ====");
             RateVersion();
@@ -613,7 +613,7 @@ public class ScreenUIManager : MonoBehaviour
         string version = PlayerPrefs.GetString("versionnumber");
         RateBefore = string.IsNullOrEmpty(version) || !string.Equals(version, Application.version);
 
-        if (weather && !inReview && RateBefore)
+        if (locked && !inReview && RateBefore)
         {
             Debug.Log(" === rate again pop up ====");
             RateVersionAgain();

@@ -113,9 +113,9 @@ public class ShareManager : MonoBehaviour
         if (File.Exists(saveFilePath))
         {
             string data = File.ReadAllText(saveFilePath);
-            var aresult = SimpleJSON.JSON.Parse(data);
-            aresult["currentHints"].AsInt += hints;
-            File.WriteAllText(saveFilePath, aresult.ToString());
+            var parsedData = SimpleJSON.JSON.Parse(data);
+            parsedData["currentHints"].AsInt += hints;
+            File.WriteAllText(saveFilePath, parsedData.ToString());
         }
     }
     

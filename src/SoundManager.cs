@@ -116,8 +116,8 @@ public class SoundManager : MonoBehaviour
     void CheckEnable()
     {
         // A missing key reads as 0, so sound is on by default.
-        int d2 = PlayerPrefs.GetInt("soundOff");
-        if (d2 == 0)
+        int soundOff = PlayerPrefs.GetInt("soundOff");
+        if (soundOff == 0)
         {
             GetComponent<AudioSource>().mute = false;
         }
@@ -130,10 +130,10 @@ public class SoundManager : MonoBehaviour
 
     public void ToggleSound()
     {
-        int d2 = PlayerPrefs.GetInt("soundOff");
+        int soundOff = PlayerPrefs.GetInt("soundOff");
         // Flips the saved flag and applies mute and the icon immediately. The click sound is only
         // requested when turning sound back on.
-        if(d2 == 0)
+        if(soundOff == 0)
         {
             this.GetComponent<AudioSource>().mute = true;
             soundImage.GetComponent<Image>().sprite = soundOffIcon;

@@ -129,12 +129,12 @@ public class WordShareManager : MonoBehaviour
     {
         soundManager.BtnClickNormal();
         byte[] bytes = imageTexture.EncodeToPNG();
-        string old_name = Application.persistentDataPath + "/share.png";
-        Debug.Log(" share path :" + old_name);
-        System.IO.File.WriteAllBytes(old_name, bytes);
+        string file = Application.persistentDataPath + "/share.png";
+        Debug.Log(" share path :" + file);
+        System.IO.File.WriteAllBytes(file, bytes);
         ShareContent content = new ShareContent();
         content.SetText(shareContent + Util.LandingPage);
-        content.SetImagePath(old_name);
+        content.SetImagePath(file);
         content.SetTitle(Util.SHARE_TITLE);
         content.SetUrl(Util.LandingPage);
         content.SetShareType(ContentType.Image);

@@ -187,11 +187,11 @@ namespace GameDataEditor
             newGDESingleTilesData.word = word;
             Dictionary<string, object> oldData;
             GDEDataManager.Get(_key, out oldData);
-            string testString;
+            string storedTile;
             // The tile reference is first copied as its raw stored string, because the setter
             // below writes nothing when tile is null.
-            oldData.TryGetString(tileKey, out testString);
-            GDEDataManager.SetString(newGDESingleTilesData.Key, tileKey, testString);
+            oldData.TryGetString(tileKey, out storedTile);
+            GDEDataManager.SetString(newGDESingleTilesData.Key, tileKey, storedTile);
             newGDESingleTilesData.tile = tile;
             // The list is new but holds the same word records. wordList must not be null, because
             // the List copy constructor throws on null.

@@ -84,9 +84,9 @@ namespace GameDataEditor
             newGDETilesData.levelID = levelID;
             Dictionary<string, object> oldData;
             GDEDataManager.Get(_key, out oldData);
-            List<string> testList;
-            oldData.TryGetStringList(tilesKey, out testList);
-            GDEDataManager.SetStringList(newGDETilesData.Key, tilesKey, testList);
+            List<string> storedTiles;
+            oldData.TryGetStringList(tilesKey, out storedTiles);
+            GDEDataManager.SetStringList(newGDETilesData.Key, tilesKey, storedTiles);
             // The list is new but holds the same scene objects. tiles must not be null, because
             // the List copy constructor throws on null.
             newGDETilesData.tiles = new List<GameObject>(tiles);
