@@ -46,7 +46,7 @@ public class DailyGiftManager : MonoBehaviour {
             float openTime = 0.2f;
 
             Image reminderMask = reminders_panel.GetComponentInChildren<Image>();
-            reminderMask.DOFade(0f, 0.2f);
+            reminderMask.DOFade(0f, openTime);
             gotgift_panel.transform.DOScale(new Vector3(0, 0, 0), 0f);
 
             reminders_panel.SetActive(false);

@@ -407,7 +407,7 @@ public class ScreenUIManager : MonoBehaviour
         }
 
 
-        Transition("board", CompletedScreenId, false);
+        Transition(BoardScreenId, CompletedScreenId, false);
         Singleton<AdsManager>.instance.numberOfPlayToShowInterstitial = 4;
         Singleton<AdsManager>.instance.ShowAds();
     }
@@ -442,7 +442,7 @@ public class ScreenUIManager : MonoBehaviour
     void GameBack()
     {
         InitializeLevel(SingletonComponent<GameManager>.Instance.activeLevel.category);
-        Transition("board", "level_list", true);
+        Transition(BoardScreenId, LevelListScreenId, true);
         tuijianManager.SetTopViewToLevel();
     }
 
@@ -458,7 +458,7 @@ public class ScreenUIManager : MonoBehaviour
 
     void LevelBack()
     {
-        Transition("level_list", "category_list", true);
+        Transition(LevelListScreenId, CategoryListScreenId, true);
         tuijianManager.SetTopViewToCategory();
     }
 
@@ -621,7 +621,7 @@ public class ScreenUIManager : MonoBehaviour
         }
 
         InitializeLevel(categoryName);
-        Transition("category_list", "level_list", false);
+        Transition(CategoryListScreenId, LevelListScreenId, false);
         tuijianManager.SetTopViewToLevel();
     }
 
@@ -635,7 +635,7 @@ public class ScreenUIManager : MonoBehaviour
         soundManager.BtnClickNormal();
         if (SingletonComponent<GameManager>.Instance.StartLevel(categoryName, level))
         {
-            Transition("level_list", "board", false);
+            Transition(LevelListScreenId, BoardScreenId, false);
         }
     }
 
@@ -662,7 +662,7 @@ public class ScreenUIManager : MonoBehaviour
         yield return new WaitForSeconds(1.0f);
         if (!SingletonComponent<GameManager>.Instance.StartLevel(categoryName, -1))
         {
-            Transition("board", "category_list", true);
+            Transition(BoardScreenId, CategoryListScreenId, true);
         }
 
         Tween.PositionX(transitionLevelScreen, Tween.TweenStyle.EaseIn, 0,

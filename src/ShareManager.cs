@@ -108,7 +108,7 @@ public class ShareManager : MonoBehaviour
 
     private void AddHintsAndSave(int hints)
     {
-        string saveFilePath = Application.persistentDataPath + "/" + "save.dat";
+        string saveFilePath = GameManager.SaveDataPath;
         // If the save file does not exist yet, nothing is written and the hints are not granted.
         if (File.Exists(saveFilePath))
         {

@@ -173,7 +173,7 @@ public class WordPurchaseManager : MonoBehaviour
         gameManager.AddHintsAndSave(freeHints);
         soundManager.BtnClickCoins();
 
-        GA.Bonus(10, GA.BonusSource.Source2);
+        GA.Bonus(freeHints, GA.BonusSource.Source2);
         SetFreeBtn();
         purchased = true;
         adRewarded = false;
