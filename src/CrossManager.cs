@@ -330,8 +330,8 @@ public class CrossManager : MonoBehaviour
             sortedTilesForWord[i].GetComponentInChildren<Text>().enabled = true;
         }
 
-        bool writtenSimple = selectedWord.WordKey.Equals(answerInput.Substring(0, answerInput.Length)) ;
-        bool writtenPY = selectedWord.WordKeyPY.Equals(answerInput.Substring(0, answerInput.Length).ToLower());
+        bool writtenSimple = selectedWord.WordKey.Equals(answerInput) ;
+        bool writtenPY = selectedWord.WordKeyPY.Equals(answerInput.ToLower());
         if(writtenSimple || writtenPY){
             soundManager.PlaySoundGood();
             for(int i = 0; i< sortedTilesForWord.Length;i++){
@@ -532,7 +532,7 @@ public class CrossManager : MonoBehaviour
             return;
         }
         if(!currentWord.done && coins >= useCoinsNumber){
-            inputField.text = currentWord.WordKey+"";
+            inputField.text = currentWord.WordKey;
             ConfirmBtnClick();
             PlayerPrefs.SetInt("coins", coins - useCoinsNumber);
         }

@@ -53,7 +53,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
             if (w.Equals(string.Empty))
                 break;
             string[] word = w.Split('/');
-            bool horizon = word[2].Trim().Equals("0") ? false : true;
+            bool horizon = !word[2].Trim().Equals("0");
             int x = int.Parse(word[3]);
             int y = int.Parse(word[4]);
             // Rows grow downward as negative Y, e.g. y = 3 gives startY = -3.
@@ -95,7 +95,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
             List<CrossedWord> wordListToGeneratePuzzleFrom = new List<CrossedWord>(wordList);
             // Odd attempts use a Fisher-Yates shuffle. Even attempts sort and then reverse, so the
             // order depends on CrossedWord's comparison.
-            if ((j % 2 == 1))
+            if (j % 2 == 1)
                 // shuffle every second iteration
                 for (int i = wordListToGeneratePuzzleFrom.Count - 1; i > 0; i--) {
                     int k = UnityEngine.Random.Range(0, i + 1);
@@ -123,7 +123,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
             int cycles = 0;
             int lastWordLocation = 0;
 
-            while ((wordListToGeneratePuzzleFrom.Count != 0 && cycles < maxCycle)) {
+            while (wordListToGeneratePuzzleFrom.Count != 0 && cycles < maxCycle) {
                 cycles++;
 
                 CrossedWord wordToAdd = new CrossedWord(wordListToGeneratePuzzleFrom[lastWordLocation]);
@@ -131,7 +131,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                 Tile startingPosition = new Tile(0, 0);
                 CrossedWord.Direction bestWordDirection = CrossedWord.Direction.Horizontal;
                 float bestScore = float.MaxValue;
-                for (int i = 0; (i < wordsUsed.Count); i++)//try to combine the used words
+                for (int i = 0; i < wordsUsed.Count; i++)//try to combine the used words
                 {
                     CrossedWord existingWord = wordsUsed[i];
                     // A new word can only cross an existing word at right angles.

@@ -92,7 +92,7 @@ public class PurchaseManager : MonoBehaviour {
         }
 
 
-        gameObject.transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         RectTransform EachPanel = transform as RectTransform;
 
         float dropY = -1 * EachPanel.rect.height / 2;

@@ -833,13 +833,13 @@ public class TuiJian : MonoBehaviour
     public void SetTopViewToLevel()
     {
         TuijianContainer.transform.DOLocalMoveX(0, 0);
-        TuijianContainer.transform.SetParent(LevelTopView.transform.parent.transform);
+        TuijianContainer.transform.SetParent(LevelTopView.transform.parent);
     }
 
     public void SetTopViewToCategory()
     {
         TuijianContainer.transform.DOLocalMoveX(0, 0);
-        TuijianContainer.transform.SetParent(TopView.transform.parent.transform);
+        TuijianContainer.transform.SetParent(TopView.transform.parent);
     }
 
     private void Update()

@@ -56,7 +56,7 @@ public class ShareManager : MonoBehaviour
     public void show(bool down)
     {
         soundManager.BtnClickNormal();
-        this.transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         RectTransform rt = showImage.rectTransform;
         float height = 1000f;
         // Height is fixed at 1000 and width keeps the texture's aspect ratio. For example, a
@@ -72,13 +72,12 @@ public class ShareManager : MonoBehaviour
         {
             showTargetY = rect.rect.height / 2;
             crossWordManager.GameAdHandler();
-            crossWordManager.GameAdHandler();
         }
         else
         {
             Util.BannerHide();
         }
-        this.transform.DOLocalMoveY(showTargetY, 0.3f,false);
+        this.transform.DOLocalMoveY(showTargetY, 0.3f);
     }
 
     public void ShareTo()

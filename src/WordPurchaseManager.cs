@@ -122,11 +122,10 @@ public class WordPurchaseManager : MonoBehaviour
         soundManager.BtnClickNormal();
         SetFreeBtn();
 
-        transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
 
 
         RectTransform rectTransform = (RectTransform)this.transform;
-        transform.gameObject.SetActive(true);
 
         float mvHeight = rectTransform.rect.height;
         if (!down)

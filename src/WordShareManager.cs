@@ -85,7 +85,7 @@ public class WordShareManager : MonoBehaviour
     public void show(bool show)
     {
         soundManager.BtnClickNormal();
-        transform.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         RectTransform rectTransform = (RectTransform)this.transform;
         float height = rectTransform.rect.height;
         if (!show)     //hide it
@@ -216,7 +216,7 @@ public class WordShareManager : MonoBehaviour
                 Debug.Log(" init postion y is:" + goTransform.localPosition.y);
                 goTransform.localPosition = new Vector3(0.0f, (-1f * mvHeight / 2) + (goHeight * 0.8f), goTransform.localPosition.z);
 
-                wordGrid.gameObject.transform.localPosition = new Vector3(wordGrid.gameObject.transform.localPosition.x, goTransform.localPosition.y + goHeight *1.4f, wordGrid.gameObject.transform.localPosition.z);
+                wordGrid.transform.localPosition = new Vector3(wordGrid.transform.localPosition.x, goTransform.localPosition.y + goHeight *1.4f, wordGrid.transform.localPosition.z);
 
 
 
