@@ -201,8 +201,8 @@ public class CrossManager : MonoBehaviour
         if(sTile.word2 != 0){
             MultiTagsHelperMethods.AddTag(newTile, ""+sTile.word2);
         }
-        Vector2 newTileTransform = new Vector2( sTile.x, sTile.y ); //need to read the Tiles's x and y info from the database
-        newTile.transform.position = newTileTransform;
+        Vector2 newTilePosition = new Vector2( sTile.x, sTile.y ); //need to read the Tiles's x and y info from the database
+        newTile.transform.position = newTilePosition;
         newTile.transform.localScale = new Vector3(1, 1, 1);
         newTile.transform.SetParent(tilePanel.transform,false);
         Text myText = newTile.GetComponentInChildren<Text>();
@@ -475,7 +475,7 @@ public class CrossManager : MonoBehaviour
     }
 
     public void PlayParticle(string objectTag){
-        List<GameObject> gos = new List<GameObject>();
+        List<GameObject> particles = new List<GameObject>();
         
         var allTiles = MultiTags.FindGameObjectsWithMultiTag(objectTag);
         var sortedTiles = (from go in allTiles
@@ -485,12 +485,12 @@ public class CrossManager : MonoBehaviour
             var obj = Instantiate(myParticleSystem);
             obj.transform.localScale = new Vector3(1, 1, 1);
             obj.transform.SetParent(tile.transform,false);
-            gos.Add(obj);
+            particles.Add(obj);
         }
         Sequence st = DOTween.Sequence();
         int i = 0;
-        foreach(GameObject tile in gos){
-            ParticleSystem p = tile.transform.Find("Sparkles").gameObject.GetComponentInChildren<ParticleSystem>();
+        foreach(GameObject particle in particles){
+            ParticleSystem p = particle.transform.Find("Sparkles").gameObject.GetComponentInChildren<ParticleSystem>();
             p.startDelay = (i*.1f);
             i++;
             if(!p.isPlaying){

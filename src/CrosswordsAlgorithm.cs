@@ -241,16 +241,16 @@ public class CrosswordsAlgorithm : MonoBehaviour {
     /// </summary>
     public void DrawGameTest() {
         List<Vector2> Position = new List<Vector2>();
-        List<SingleTile> TilesForAWord = new List<SingleTile>();
+        List<SingleTile> levelTiles = new List<SingleTile>();
 
         foreach (CrossedWord cw in CrToShow) {
-            var wordString = "select * from SingleWord where levelID = ?  and clue = ?";
+            var wordQuery = "select * from SingleWord where levelID = ?  and clue = ?";
             // The lookup is by level and clue, so two words with the same clue in a level share
             // one WordID.
-            List<SingleWord> sWord = dbManager.Query<SingleWord>(wordString, thisLevel.LevelID, cw.Clue);
+            List<SingleWord> storedWords = dbManager.Query<SingleWord>(wordQuery, thisLevel.LevelID, cw.Clue);
             SingleWord singleWord;
             int id = 0;
-            if (sWord.Count == 0) {
+            if (storedWords.Count == 0) {
                 singleWord = new SingleWord() { horizontal = cw.WordDirection == CrossedWord.Direction.Horizontal, clue = cw.Clue, levelID = thisLevel.LevelID, WordKey = cw.Word, WordKeyPY = cw.WordPY };
                 dbManager.Insert(singleWord);
                 // The id is read from the inserted object, so Insert must fill in the
@@ -258,7 +258,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                 id = singleWord.WordID;
             }
             else {
-                id = sWord[0].WordID;
+                id = storedWords[0].WordID;
             }
 
             for (int i = 0; i < cw.Size; i++) {
@@ -266,7 +266,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                     // E.g. cell (2,-1) maps to (2(w+5), -(w+5)) for tile width w.
                     Vector2 tvec = new Vector2((cw.StartingPosition.X + i) * (singleWordLength + 5f), cw.StartingPosition.Y * (singleWordLength + 5f));
                     bool existed = false;//true if have same position tile 
-                    // Position and TilesForAWord are always appended together, so index j refers
+                    // Position and levelTiles are always appended together, so index j refers
                     // to the same cell in both lists.
                     for (int j = 0; j < Position.Count && !existed; j++) {
                         if (Position[j].x == tvec.x) {
@@ -275,10 +275,10 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                                 // The tile keeps the first word's letter and its word1. word2 and
                                 // the clue for this direction come from the latest word through
                                 // the cell.
-                                TilesForAWord[j].word2 = id;
-                                TilesForAWord[j].xClue = cw.Clue;
+                                levelTiles[j].word2 = id;
+                                levelTiles[j].xClue = cw.Clue;
 
-                                dbManager.UpdateTable(TilesForAWord[j]);
+                                dbManager.UpdateTable(levelTiles[j]);
                             }
                         }
                     }
@@ -287,7 +287,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                         // char.ToUpper leaves characters that have no case unchanged.
                         SingleTile tempTile = new SingleTile() { x = tvec.x, y = tvec.y, text = string.Empty + char.ToUpper(cw.Word[i]), levelID = thisLevel.LevelID, word1 = id, xClue = cw.Clue };
                         dbManager.Insert(tempTile);
-                        TilesForAWord.Add(tempTile);
+                        levelTiles.Add(tempTile);
                     }
 
                 }
@@ -299,10 +299,10 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                         if (Position[j].x == tvec.x) {
                             if (Position[j].y == tvec.y) {
                                 existed = true;
-                                TilesForAWord[j].word2 = id;
-                                TilesForAWord[j].yClue = cw.Clue;
+                                levelTiles[j].word2 = id;
+                                levelTiles[j].yClue = cw.Clue;
 
-                                dbManager.UpdateTable(TilesForAWord[j]);
+                                dbManager.UpdateTable(levelTiles[j]);
                             }
                         }
                     }
@@ -310,7 +310,7 @@ public class CrosswordsAlgorithm : MonoBehaviour {
                         Position.Add(tvec);
                         SingleTile tempTile = new SingleTile() { x = tvec.x, y = tvec.y, text = string.Empty + char.ToUpper(cw.Word[i]), levelID = thisLevel.LevelID, word1 = id, yClue = cw.Clue };
                         dbManager.Insert(tempTile);
-                        TilesForAWord.Add(tempTile);
+                        levelTiles.Add(tempTile);
                     }
 
                 }
